@@ -168,7 +168,8 @@ public class AppCore : MonoBehaviour
         AsyncOperation async = SceneManager.LoadSceneAsync(2);
         while (!async.isDone) yield return null;
 
-        m_app.Reboot();
+        // A first boot that failed has made no game yet.
+        if (m_app != null) m_app.Reboot();
         // Collecting on both sides of WaitForPendingFinalizers also reclaims objects released by
         // finalizers.
         GC.Collect();
@@ -338,7 +339,8 @@ public class AppCore : MonoBehaviour
 
     public static void PlaySE(int soundID)
     {
-        // Uses Gkj1, so it only works after the boot has created it.
+        // Plays through Gkj1, so before the boot has made it (the Preboot dialog) it is silent.
+        if (SharedInstance == null || SharedInstance.Gkj1 == null) return;
         AppCore.SharedInstance.Gkj1._Gkj1Sound.SePlay(soundID, 0, -1, -1, -1);
     }
 

@@ -30,6 +30,15 @@ public class Dialog : MonoBehaviour
         YesNo = Yes | No,
     };
 
+    /// <summary>
+    /// Prefab indices in DialogDataHolder. Load (2), Option (3) and Retry (4) are opened by number.
+    /// </summary>
+    public enum Type
+    {
+        SYSTEM  = 0, //!< システムダイアログ
+        FULL    = 1, //!< 全画面ダイアログ（セーブ）
+    };
+
 
     [SerializeField]
     protected UISprite fullScreenCover;

@@ -43,7 +43,7 @@ public class DialogDataHolder : MonoBehaviour
         }
         
         // ヒエラルキーに設定
-        dialog.gameObject.SetParent(gameObject);
+        dialog.transform.SetParent(transform, false);
 
         // 「網」「暗幕」の描画順と隠しの表示処理
         Vector3 pos = dialog.transform.localPosition;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GKJ1;
+using static GKJ1;
 
 
 /// <summary>

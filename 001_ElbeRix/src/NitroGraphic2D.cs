@@ -4,7 +4,6 @@ using System.Collections;
 using NitroSDK;
 using ElbeRix.Unity;
 using ElbeRix.Unity.Nitro;
-using MathEx;
 
 public class NitroGraphic2D : MonoBehaviour {
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using NitroSDK;
 using ElbeRix.Unity;
 using ElbeRix.Unity.Nitro;
-using MathEx;
 
 public class NitroGraphic3D : MonoBehaviour {
     public Camera PerspectiveCamera;

@@ -139,7 +139,7 @@ public class OptionDialog : Dialog
     public void OnTapButtonLicenseOpen()
     {
         AppCore.PlaySE(2);
-        var panel = licenseWindow.GetComponentInChildren<UIPanel>();
+        var panel = licenseWindow.GetComponentInChildren<UIPanel>(true);
         // Keeps the license panel one depth above this dialog.
         panel.depth = this.GetComponent<UIPanel>().depth + 1;
         licenseWindow.SetActive(true);

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GKJ1;
-using GKJ1.SaveData;
-using GKJ1.Gkj1;
-using GKJ1.Chapter;
+using static GKJ1;
+using static SaveData;
 
 /// <summary>
 /// Title screen. It shows a tap-to-start sprite, then the new-game or resume buttons depending on
@@ -201,7 +199,7 @@ public class ScreenTitle : MonoBehaviour
 	{
 		// Exactly one of the two button groups is shown, chosen by whether suspend data exists.
 		// Both are hidden when isActive is false.
-		bool isSuspending = GKJ1.SaveData.SuspendData.Exists;
+		bool isSuspending = SaveData.SuspendData.Exists;
 		objectsWhenNoneSaveData.SetActive( !isSuspending &&  isActive);
 		objectsWhenExistsSaveData.SetActive(isSuspending &&  isActive);
 
@@ -214,7 +212,7 @@ public class ScreenTitle : MonoBehaviour
 	{
 		AppCore.PlaySE(SE.GameSe.TitleButton);
 
-		LoadDialog.Open(SaveData.SuspendData.PlayData.GameFlag).OnCloseEvent += (Dialog.ButtonTypes tapButton) =>
+		LoadDialog.Open(SaveData.SuspendData.PlayData.GameFlag, false).OnCloseEvent += (Dialog.ButtonTypes tapButton) =>
 		{
 			if (tapButton == Dialog.ButtonTypes.Yes)
 			{

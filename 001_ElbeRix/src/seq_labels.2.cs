@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class seq_labels
+public partial class seq_labels
 {
     public static SEQNAMES[] ncenames = {
         new("battleface01", string.Empty, string.Empty),

@@ -1,4 +1,4 @@
-using GKJ1;
+using static GKJ1;
 using ElbeRix.Unity;
 using System;
 using System.Collections.Generic;
@@ -57,7 +57,7 @@ namespace GKJ1Purchase
 				// Each product goes to the panel whose item name equals its DispOrder. First
 				// throws if no panel matches, so every product needs a panel.
 				var panel = purchasePanels.First(p => (int)p.GetItemName() == item.DispOrder);
-				panel.Init(didTapPurchaseItemEvent: DidTapPurchaseItemEvent);
+				panel.Init(DidTapPurchaseItemEvent);
 				panel.SetProductInfo(item);
 			}
 

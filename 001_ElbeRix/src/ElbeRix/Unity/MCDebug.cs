@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 
 namespace ElbeRix.Unity

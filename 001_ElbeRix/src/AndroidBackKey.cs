@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// Android back key (Escape). A block ignores the key for a while, so one press is handled once.
+/// </summary>
+public class AndroidBackKey : MonoBehaviour
+{
+	private static AndroidBackKey instance;
+
+	private float blockTime;
+
+	//シーン上に存在しない場合作る
+	private static AndroidBackKey SharedInstance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = (AndroidBackKey)Object.FindObjectOfType(typeof(AndroidBackKey));
+				if (instance == null)
+				{
+					instance = new GameObject("AndroidBackKey").AddComponent<AndroidBackKey>();
+				}
+				DontDestroyOnLoad(instance.gameObject);
+			}
+			return instance;
+		}
+	}
+
+	/// <summary>
+	/// The key went down this frame and is not blocked.
+	/// </summary>
+	public static bool IsPushed
+	{
+		get { return SharedInstance.blockTime <= 0 && Input.GetKeyDown(KeyCode.Escape); }
+	}
+
+	/// <summary>
+	/// A shorter block never cuts a longer one short.
+	/// </summary>
+	public static void Block(float seconds)
+	{
+		var self = SharedInstance;
+		if (self.blockTime < seconds)
+		{
+			self.blockTime = seconds;
+		}
+	}
+
+	public static void Unblock()
+	{
+		SharedInstance.blockTime = 0;
+	}
+
+	/// <summary>
+	/// Yes quits the application.
+	/// </summary>
+	public static void OpenQuitDialog()
+	{
+		SystemDialog.OpenSimpleYesNoDialog(Localization.Get("SYS_DLG_QUIT_APP"), () => Application.Quit());
+	}
+
+	private void Update()
+	{
+		if (blockTime > 0)
+		{
+			blockTime -= Time.deltaTime;
+		}
+	}
+}

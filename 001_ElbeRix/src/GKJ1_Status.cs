@@ -1,0 +1,69 @@
+/// <summary>
+/// The parts of the game state that GamePlayStatus.CollectFrom takes for a save.
+/// </summary>
+public partial class GKJ1
+{
+	/// <summary>
+	///	デモワーク
+	/// No line of the game names a field of it, so it holds none and saves no bytes.
+	/// </summary>
+	public class DEMOW : IStorable
+	{
+		public void Clear()
+		{
+		}
+
+		public bool Save(System.IO.BinaryWriter writer)
+		{
+			return true;
+		}
+
+		public bool Load(System.IO.BinaryReader reader)
+		{
+			return true;
+		}
+
+		public void Copy(DEMOW src)
+		{
+		}
+	}
+
+	/// <summary>
+	/// The touch buttons' live status.
+	/// </summary>
+	public class TouchButton
+	{
+		private BUTTON_DATA status = new BUTTON_DATA();
+
+		public void ButtonClearAll()
+		{
+			status = new BUTTON_DATA();
+		}
+
+		public void BackupButtonStatus(BUTTON_DATA dst)
+		{
+			dst.CopyFrom(status);
+		}
+	}
+
+	public static readonly TouchButton TouchBtn = new TouchButton();
+
+	public int C_Cur_dx;	// カーソル位置X
+	public int C_Cur_dy;	// カーソル位置Y
+
+	/// <summary>
+	/// The sub-mode is the one the play data's system work holds.
+	/// </summary>
+	public uint GetSubMode()
+	{
+		return SaveData.PlayData.GameFlag.System.submode;
+	}
+
+	/// <summary>
+	/// Copies the play data's scene record into dst; no part of the record depends on the flag.
+	/// </summary>
+	public void CommonBackup(GAMESET_DATA dst, bool flag)
+	{
+		dst.CopyFrom(SaveData.PlayData.Record);
+	}
+}

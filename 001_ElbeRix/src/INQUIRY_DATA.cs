@@ -1,0 +1,20 @@
+/// <summary>
+///	調査データ
+/// No line of the game names a field of this record, so it holds none and saves no bytes.
+/// </summary>
+public class INQUIRY_DATA
+{
+	public bool Save(System.IO.BinaryWriter writer)
+	{
+		return true;
+	}
+
+	public bool Load(System.IO.BinaryReader reader)
+	{
+		return true;
+	}
+
+	public void CopyFrom(INQUIRY_DATA src)
+	{
+	}
+}

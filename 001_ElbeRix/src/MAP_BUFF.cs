@@ -1,0 +1,20 @@
+/// <summary>
+///	クリック移動の経路
+/// No line of the game names a field of this record, so it holds none and saves no bytes.
+/// </summary>
+public class MAP_BUFF
+{
+	public bool Save(System.IO.BinaryWriter writer)
+	{
+		return true;
+	}
+
+	public bool Load(System.IO.BinaryReader reader)
+	{
+		return true;
+	}
+
+	public void Copy(MAP_BUFF src)
+	{
+	}
+}

@@ -1,0 +1,121 @@
+using System;
+using UnityEngine;
+
+namespace Unity.Widget
+{
+	/// <summary>
+	/// Full-screen colour fade run in steps, one step a frame. Out covers the screen and stays
+	/// covered until In or Clear; In uncovers it.
+	/// </summary>
+	public class StepFade : MonoBehaviour
+	{
+		private enum State { None, Out, In }
+
+		private static StepFade instance;
+
+		private State state;
+		private Color color = Color.black;
+		private int step;
+		private int steps;
+
+		/// <summary>
+		/// Raised once when the running fade has run its steps, then its handlers are dropped.
+		/// </summary>
+		public event Action FadeEndEvent;
+
+		//シーン上に存在しない場合作る
+		private static StepFade SharedInstance
+		{
+			get
+			{
+				if (instance == null)
+				{
+					instance = (StepFade)UnityEngine.Object.FindObjectOfType(typeof(StepFade));
+					if (instance == null)
+					{
+						instance = new GameObject("StepFade").AddComponent<StepFade>();
+					}
+					DontDestroyOnLoad(instance.gameObject);
+				}
+				return instance;
+			}
+		}
+
+		/// <summary>
+		/// Fading out, or faded out.
+		/// </summary>
+		public static bool IsOut { get { return SharedInstance.state == State.Out; } }
+
+		/// <summary>
+		/// Fading in.
+		/// </summary>
+		public static bool IsIn { get { return SharedInstance.state == State.In; } }
+
+		public static StepFade Out()
+		{
+			return Out(Color.black, 2);
+		}
+
+		public static StepFade Out(Color color, int fadeTime)
+		{
+			return SharedInstance.Begin(State.Out, color, fadeTime);
+		}
+
+		/// <summary>
+		/// Fades in from the colour of the last fade out.
+		/// </summary>
+		public static StepFade In(int fadeTime)
+		{
+			return In(SharedInstance.color, fadeTime);
+		}
+
+		public static StepFade In(Color color, int fadeTime)
+		{
+			return SharedInstance.Begin(State.In, color, fadeTime);
+		}
+
+		public static void OutInstantly(Color color)
+		{
+			var self = SharedInstance;
+			self.state = State.Out;
+			self.color = color;
+			self.step = self.steps = 0;
+			self.color.a = 1;
+		}
+
+		public static void Clear()
+		{
+			var self = SharedInstance;
+			self.state = State.None;
+			self.step = self.steps = 0;
+			self.color.a = 0;
+			self.FadeEndEvent = null;
+		}
+
+		private StepFade Begin(State fade, Color fadeColor, int fadeTime)
+		{
+			state = fade;
+			color = fadeColor;
+			steps = fadeTime;
+			step = 0;
+			color.a = (fade == State.Out) ? 0 : 1;
+			return this;
+		}
+
+		private void Update()
+		{
+			if (step >= steps) return;
+
+			++step;
+			float rate = (float)step / steps;
+			color.a = (state == State.Out) ? rate : 1 - rate;
+			if (step < steps) return;
+
+			// フェード終了。フェードインなら何も掛かっていない状態に戻る
+			if (state == State.In) state = State.None;
+			var handler = FadeEndEvent;
+			FadeEndEvent = null;
+			if (handler != null) handler();
+		}
+	}
+}

@@ -1,0 +1,400 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ElbeRix.Unity;
+using ElbeRix.Unity.IO;
+using ElbeRix.Unity.Nitro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 19, 1, 2, 3, 4, 16, 17, 18, 27, 32: the start, the boot behind it and what the boot loads.
+public class BootTests
+{
+	List<string> loaded = new List<string>();
+	List<string> logs = new List<string>();
+
+	void Fresh()
+	{
+		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h5-boot-" + Guid.NewGuid().ToString("N")));
+		StandIn.Scenes(Enum.GetNames(typeof(SceneName)).Where(n => n != "None").ToArray());
+		StandIn.SceneLoaded += loaded.Add;
+		Application.logMessageReceived += (text, stack, type) => logs.Add(text);
+		GKJ1Core.ForceUnPauseNitroMainLoop();
+		TouchInput.Initialize();
+		Localization.language = "English";
+		KeyChainBinding.Init(MCSystem.PermanentDirectoryPath, ClientDefine.KeyAndroidKeyChain);
+		new SaveData(ClientDefine.SaveDataDirPath);
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] types)
+	{
+		var go = new GameObject(name, types);
+		if (parent != null) go.transform.SetParent(parent.transform);
+		return go;
+	}
+
+	// A serialized field, as the scene or prefab sets it.
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	// The dialog holder with the plainest system dialog view; the prefab waits under an inactive holder.
+	static void Dialogs(GameObject parent)
+	{
+		var prefabs = Child(parent, "Prefabs");
+		prefabs.SetActive(false);
+		var view = Child(prefabs, "SystemDialog", typeof(UIPanel), typeof(SystemDialog));
+		var ok = Child(view, "OK", typeof(UIButton));
+		ok.GetComponent<UIButton>().onClick.Add(new EventDelegate(view.GetComponent<SystemDialog>(), "OnTapButtonOK"));
+		Set(view.GetComponent<SystemDialog>(), "buttonOK", ok.GetComponent<UIButton>());
+		Set(view.GetComponent<SystemDialog>(), "message", Child(view, "Message", typeof(UILabel)).GetComponent<UILabel>());
+		Set(Child(parent, "DialogDataHolder", typeof(DialogDataHolder)).GetComponent<DialogDataHolder>(), "dialogPrefabs", new[] { view });
+	}
+
+	static NitroGraphic2D Screen2D(GameObject parent, string name)
+	{
+		var g2 = Child(parent, name, typeof(NitroGraphic2D)).GetComponent<NitroGraphic2D>();
+		g2.Camera = Child(g2.gameObject, "Camera", typeof(Camera)).GetComponent<Camera>();
+		g2.MasterFade = Child(g2.gameObject, "MasterFade", typeof(UITexture)).GetComponent<UITexture>();
+		g2.ObjRoot = Child(g2.gameObject, "Obj");
+		for (int i = 0; i < 4; i++) g2.BG[i] = Bg(g2.gameObject, "BG" + i);
+		g2.BGExtra = Bg(g2.gameObject, "BGExtra");
+		return g2;
+	}
+
+	static NitroBgDrawer Bg(GameObject parent, string name)
+	{
+		var bg = Child(parent, name, typeof(NitroBgDrawer)).GetComponent<NitroBgDrawer>();
+		bg.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Nitro/BG"));
+		return bg;
+	}
+
+	// The Boot scene: AppCore with what its Awake needs (a Tutorial child, SEOnMemory) and the
+	// screens and dialogs its prefab holds.
+	static AppCore OpenBoot()
+	{
+		SceneManager.LoadScene((int)SceneName.Boot);
+		StandIn.Frame();
+		var go = new GameObject("AppCore");
+		Child(go, "Tutorial", typeof(Tutorial));
+		Child(go, "SEOnMemory");
+		Dialogs(go);
+		var g3 = Child(go, "3D", typeof(NitroGraphic3D)).GetComponent<NitroGraphic3D>();
+		g3.ModelRoot = Child(g3.gameObject, "Models").transform;
+		g3.PolyRootOrtho = Child(g3.gameObject, "Ortho").transform;
+		g3.PerspectivePlate = Child(g3.gameObject, "Plate", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+		var app = go.AddComponent<AppCore>();
+		app.NitroGraphic2D_A = Screen2D(go, "A");
+		app.NitroGraphic2D_B = Screen2D(go, "B");
+		app.NitroGraphic3D = g3;
+		return app;
+	}
+
+	static void RunUntil(Func<bool> done, int frames = 600)
+	{
+		for (int i = 0; i < frames && !done(); i++) StandIn.Frame();
+		Assert.True(done());
+	}
+
+	static SystemDialog ShownDialog() { return UnityEngine.Object.FindObjectOfType<SystemDialog>(); }
+
+	static string Text(SystemDialog d) { return d.GetComponentInChildren<UILabel>().text; }
+
+	AppCore Booted()
+	{
+		var app = OpenBoot();
+		RunUntil(() => loaded.Contains("Logo"));
+		return app;
+	}
+
+	// Job 19
+	[Fact]
+	public void Start_LicenceRefused_NetworkDialog_CheckAgain_BootNeverReached()
+	{
+		Fresh();
+		SceneManager.LoadScene((int)SceneName.Preboot);
+		StandIn.Frame();
+		Dialogs(null);
+		Child(null, "PreBoot", typeof(PreBoot));
+		StandIn.Frame();
+
+		var first = ShownDialog();
+		Assert.Equal(Localization.Get("DIALOG_NETWORK_FAILED"), Text(first));
+		Assert.NotEqual("DIALOG_NETWORK_FAILED", Text(first));
+		Assert.Single(logs, l => l.Contains("refused"));
+
+		first.GetComponentInChildren<UIButton>().Press();
+		StandIn.Frame(300);
+		Assert.Equal(2, logs.Count(l => l.Contains("refused")));
+		Assert.NotNull(ShownDialog());
+		Assert.NotEqual(first, ShownDialog());
+		Assert.Equal(new[] { "Preboot" }, loaded);
+	}
+
+	// Job 1
+	[Fact]
+	public void Boot_FromAwakeToLogo_SaveReadUuidKeptFlagsRestored()
+	{
+		Fresh();
+		var save = new SaveData(ClientDefine.SaveDataDirPath);
+		SaveData.System.SeVolume = 0.25f;
+		save.Save(SaveData.FileTypes.System);
+		KeyChainBinding.SetItem(ClientDefine.KeyUUID, "uuid-kept");
+		new OptionalDataManager().SaveLocalReceipt("{\"productId\":\"scenario_3\"}\n");
+		Localization.language = "Japanese";
+
+		var app = OpenBoot();
+		Assert.False(app.transform.Find("Tutorial").gameObject.activeSelf);
+		RunUntil(() => loaded.Contains("Logo"));
+
+		Assert.True(AppCore.IsReady);
+		Assert.True(app.IsLaunchFromBoot);
+		Assert.Equal(new[] { "Boot", "CommonAssets", "Logo" }, loaded);
+		Assert.Equal(0, app.bgCamera.cullingMask);
+		Assert.Equal(0.25f, SaveData.System.SeVolume);
+		Assert.Equal("English", Localization.language);
+		Assert.Equal("uuid-kept", app.LocalData.LoginData.UUID);
+		Assert.True(PurchaseManager.IsPurchased(2));
+		Assert.False(PurchaseManager.IsPurchased(1));
+		Assert.Same(app.NitroGraphic2D_A, AppCore.gkj1.G2);
+		Assert.True(Unity.Widget.StepFade.IsOut);
+		Assert.True(app.transform.Find("Tutorial").gameObject.activeSelf);
+		Assert.NotNull(GKJ1.SaveDataNavi);
+	}
+
+	// Job 2
+	[Fact]
+	public void Reboot_StopsSound_LocksInput_Scene2_BootsAgain()
+	{
+		Fresh();
+		var app = Booted();
+		var old = AppCore.gkj1;
+		old.C_Cur_dx = 5;
+		AppCore.PlaySE(2);
+		Assert.True(SoundControl.SharedInstance.IsPlaySE);
+		loaded.Clear();
+
+		app.Reboot();
+		Assert.False(SoundControl.SharedInstance.IsPlaySE);
+		Assert.True(TouchInput.IsLock);
+		Assert.False(AppCore.IsReady);
+		RunUntil(() => loaded.Contains("Reboot"));
+		RunUntil(() => loaded.Contains("Logo"));
+
+		Assert.Equal(0, old.C_Cur_dx);
+		Assert.NotSame(old, AppCore.gkj1);
+		Assert.True(AppCore.IsReady);
+		Assert.False(TouchInput.IsLock);
+	}
+
+	[Fact]
+	public void Reboot_WhenBootLoadFails_UntilTheSaveFileReads()
+	{
+		Fresh();
+		string system = ClientDefine.SaveDataDirPath + "/001";
+		Directory.CreateDirectory(ClientDefine.SaveDataDirPath);
+		AppUtil.FileUtility.WriteToFile(new byte[3], system, true, false);
+
+		OpenBoot();
+		RunUntil(() => loaded.Count(n => n == "Reboot") >= 2);
+		Assert.False(AppCore.IsReady);
+		Assert.Null(AppCore.gkj1);
+
+		File.Delete(system);
+		RunUntil(() => loaded.Contains("Logo"));
+		Assert.True(AppCore.IsReady);
+	}
+
+	// Job 3
+	[Fact]
+	public void SetError_LackOfLocalStorage_DialogThenQuitAfterOk()
+	{
+		Fresh();
+		var app = Booted();
+		app.SetError(AppErrorType.LackOfLocalStorage);
+		var dialog = ShownDialog();
+		Assert.Equal(Localization.Get("AppError_LackOfLocalStorage_Android"), Text(dialog));
+
+		dialog.GetComponentInChildren<UIButton>().Press();
+		Assert.True(TouchInput.IsLock);
+		StandIn.Touch(640, 360, true);
+		StandIn.Frame(25);
+		Assert.False(StandIn.QuitRequested);
+		StandIn.Frame(10);
+		Assert.True(StandIn.QuitRequested);
+		// The main loop has stopped: the touch is never read.
+		Assert.False(TouchInput.IsTouchNow());
+	}
+
+	[Fact]
+	public void SetError_Fatal_DialogWithoutButtons_NoQuit()
+	{
+		Fresh();
+		var app = Booted();
+		app.SetError(AppErrorType.Fatal);
+		Assert.Equal(Localization.Get("AppError_Fatal"), Text(ShownDialog()));
+		Assert.Null(ShownDialog().GetComponentInChildren<UIButton>());
+		StandIn.Frame(120);
+		Assert.False(StandIn.QuitRequested);
+	}
+
+	// Job 4
+	[Fact]
+	public void MainLoop_InputReadEachFrame_LowSpecTwoSteps_StopsWhileDialogOpen()
+	{
+		Fresh();
+		var app = Booted();
+		SaveData.System.IsLowSpecMode = true;
+		app.InitFrameRate();
+		Assert.Equal(30, Application.targetFrameRate);
+
+		// Two steps this frame, one input read: the touch triggers once.
+		StandIn.Touch(640, 360, true);
+		StandIn.Frame();
+		Assert.True(TouchInput.IsTouchNow());
+		Assert.True(TouchInput.IsTrigger());
+		StandIn.Touch(640, 360, false);
+		StandIn.Frame();
+		Assert.True(TouchInput.IsRelease());
+
+		var dialog = SystemDialog.Open("wait");
+		StandIn.Touch(640, 360, true);
+		StandIn.Frame(5);
+		Assert.False(TouchInput.IsTouchNow());
+		dialog.Close(Dialog.ButtonTypes.OK);
+		StandIn.Frame();
+		Assert.True(TouchInput.IsTouchNow());
+	}
+
+	// Job 16
+	[Fact]
+	public void LoginUuid_MadeOnce_KeptInKeychain_LocalFilesDeleted()
+	{
+		Fresh();
+		var login = new LoginData();
+		login.Unpack(null);
+		Assert.False(string.IsNullOrEmpty(login.UUID));
+		KeyChainBinding.Init(MCSystem.PermanentDirectoryPath, ClientDefine.KeyAndroidKeyChain);
+		var again = new LocalData().LoginData;
+		again.Unpack(null);
+		Assert.Equal(login.UUID, again.UUID);
+
+		string file = Path.Combine(ClientDefine.SaveDataDirPath, MCEncryptHelper.ToHashKey("savedata"));
+		Directory.CreateDirectory(ClientDefine.SaveDataDirPath);
+		File.WriteAllText(file, "x");
+		LocalData.DeleteFile();
+		Assert.False(File.Exists(file));
+		Assert.True(Directory.Exists(ClientDefine.SaveDataDirPath));
+		LocalData.DeleteFile(true);
+		Assert.False(Directory.Exists(ClientDefine.SaveDataDirPath));
+	}
+
+	// Job 17
+	[Fact]
+	public void Localization_EnglishSet_OverridesPerLanguage_CacheCleared()
+	{
+		Fresh();
+		var manager = new Net.LocalizeManager();
+		Assert.False(manager.IsExistsCache(NCLanguage.Japanese));
+		string path = Path.Combine(ClientDefine.LocalizeDirPath, MCEncryptHelper.ToHashKey("Japanese"));
+		File.WriteAllText(path, "KEY,Japanese\nDIALOG_NETWORK_FAILED,JP\n");
+		manager.Load();
+		Localization.language = "Japanese";
+		Assert.Equal("JP", Localization.Get("DIALOG_NETWORK_FAILED"));
+
+		bool? error = null;
+		manager.BootLoad(e => error = e);
+		Assert.False(error);
+		Assert.Equal("English", Localization.language);
+		Assert.True(manager.IsExistsCache(NCLanguage.Japanese));
+		Assert.False(manager.IsExistsCache(NCLanguage.English));
+
+		manager.ClearLocalCache();
+		Assert.False(manager.IsExistsCache(NCLanguage.Japanese));
+		manager.Load();
+		Localization.language = "Japanese";
+		Assert.Equal("DIALOG_NETWORK_FAILED", Localization.Get("DIALOG_NETWORK_FAILED"));
+		Localization.language = "English";
+	}
+
+	// Job 18
+	[Fact]
+	public void PurchaseRecords_FlagsPerProduct_ReceiptEncrypted_UnreadableDeleted_Clear()
+	{
+		Fresh();
+		var records = new OptionalDataManager();
+		Assert.False(records.GetFlagFromId(IAPProduct.IDList[1]));
+		records.GetDataFromId(IAPProduct.IDList[1]).SetFlag(true);
+		Assert.True(records.GetFlagFromId(IAPProduct.IDList[1]));
+		Assert.False(records.GetFlagFromId(IAPProduct.IDList[2]));
+		Assert.False(records.GetFlagFromId("unknown"));
+
+		records.SaveLocalReceipt("receipt-1");
+		string file = Path.Combine(ClientDefine.SaveDataDirPath, MCEncryptHelper.ToHashKey("optional_data"));
+		Assert.DoesNotContain("receipt-1", System.Text.Encoding.Unicode.GetString(File.ReadAllBytes(file)));
+		Assert.Equal("receipt-1", records.GetLocalReceipt());
+
+		records.Clear();
+		Assert.False(File.Exists(file));
+		Assert.False(records.GetFlagFromId(IAPProduct.IDList[1]));
+
+		File.WriteAllBytes(file, new byte[5]);
+		Assert.Equal("", records.GetLocalReceipt());
+		Assert.False(File.Exists(file));
+	}
+
+	// Job 27
+	[Fact]
+	public void GameReset_AndStartGame()
+	{
+		Fresh();
+		Booted();
+		SaveData.PlayData.GameFlag.ScenarioNum = 3;
+		SaveData.PlayData.GameFlag.HP.hp_now = 4;
+		AppCore.gkj1.C_Cur_dx = 9;
+		GKJ1Core.IsNitroMainLoopPause = true;
+		TouchInput.IsLock = true;
+		Graphics.Main.DISPCNT = 0x1F00;
+
+		GKJ1Core.Init();
+		Assert.Equal(0, SaveData.PlayData.GameFlag.ScenarioNum);
+		Assert.False(SaveData.PlayData.IsValid);
+		Assert.Equal(0, AppCore.gkj1.C_Cur_dx);
+		Assert.False(GKJ1Core.IsNitroMainLoopPause);
+		Assert.False(TouchInput.IsLock);
+		Assert.Equal(0u, Graphics.Main.DISPCNT);
+
+		loaded.Clear();
+		AppCore.SharedInstance.GKJ1core.StartGame(null);
+		StandIn.Frame();
+		Assert.Empty(loaded);
+		AppCore.SharedInstance.GKJ1core.StartGame(new ScenatioSelectData { scenario_no = 2, episode = 1 });
+		StandIn.Frame();
+		Assert.Equal(2, SaveData.PlayData.GameFlag.ScenarioNum);
+		Assert.Equal(new[] { "Game" }, loaded);
+	}
+
+	// Job 32
+	[Fact]
+	public void Splash_SpriteSet_KeptAcrossLoad_BootLoaded_DeleteRemoves()
+	{
+		Fresh();
+		var go = new GameObject("Splash", typeof(UnityEngine.UI.Image));
+		go.SetActive(false);
+		var splash = go.AddComponent<SplashImage>();
+		Set(splash, "image", go.GetComponent<UnityEngine.UI.Image>());
+		go.SetActive(true);
+		Assert.Equal("AndroidSplashImage", go.GetComponent<UnityEngine.UI.Image>().sprite.name);
+
+		StandIn.Frame(2);
+		Assert.Equal(new[] { "Boot" }, loaded);
+		Assert.True(go != null);
+		SplashImage.Delete();
+		StandIn.Frame();
+		Assert.True(go == null);
+	}
+}

@@ -1,0 +1,402 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ElbeRix.Unity.Nitro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 5, 6, 7, 28: the logo, title and episode select screens and the screen controllers.
+public class ScreenTests
+{
+	List<string> loaded = new List<string>();
+
+	void Fresh()
+	{
+		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h8-screen-" + Guid.NewGuid().ToString("N")));
+		StandIn.Scenes(Enum.GetNames(typeof(SceneName)).Where(n => n != "None").ToArray());
+		// The touch panel's 1024x768 fills the screen: a DS dot is 4 pixels.
+		StandIn.Screen(1024, 768);
+		StandIn.SceneLoaded += loaded.Add;
+		GKJ1Core.ForceUnPauseNitroMainLoop();
+		TouchInput.Initialize();
+		Localization.language = "English";
+		ScreenTitle.SkipOnceFadeIn = false;
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] types)
+	{
+		var go = new GameObject(name, types);
+		if (parent != null) go.transform.SetParent(parent.transform);
+		return go;
+	}
+
+	// A serialized field, as the scene or prefab sets it.
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	static UIButton Button(GameObject parent, string name, MonoBehaviour target, string method)
+	{
+		var button = Child(parent, name, typeof(UIButton)).GetComponent<UIButton>();
+		button.onClick.Add(new EventDelegate(target, method));
+		return button;
+	}
+
+	static T Widget<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name, typeof(T)).GetComponent<T>();
+	}
+
+	// The dialog prefabs the screens open: the system dialog (0) and the load dialog (2).
+	static void Dialogs(GameObject parent)
+	{
+		var prefabs = Child(parent, "Prefabs");
+		prefabs.SetActive(false);
+		var sys = Child(prefabs, "SystemDialog", typeof(UIPanel), typeof(SystemDialog));
+		var sd = sys.GetComponent<SystemDialog>();
+		Set(sd, "buttonOK", Button(sys, "OK", sd, "OnTapButtonOK"));
+		Set(sd, "buttonYes", Button(sys, "Yes", sd, "OnTapButtonYes"));
+		Set(sd, "buttonNo", Button(sys, "No", sd, "OnTapButtonNo"));
+		Set(sd, "message", Widget<UILabel>(sys, "Message"));
+		var load = Child(prefabs, "LoadDialog", typeof(UIPanel), typeof(LoadDialog));
+		var ld = load.GetComponent<LoadDialog>();
+		Button(load, "Yes", ld, "OnTapButtonYes");
+		Set(ld, "noButton", Button(load, "No", ld, "OnTapButtonNo"));
+		Set(ld, "fullScreenCover", Widget<UISprite>(load, "Cover"));
+		Set(ld, "suspendLoadText", Child(load, "SuspendText"));
+		Set(ld, "autoSaveLoadText", Child(load, "AutoSaveText"));
+		Set(ld, "saveDataEpisodeNameSprite", Widget<UISprite>(load, "Episode"));
+		Set(ld, "saveDataChapterNameSprite", Widget<UISprite>(load, "Chapter"));
+		Set(ld, "saveDataCharSprite", Widget<UISprite>(load, "Chara"));
+		Set(ld, "saveDataTimeText", Widget<UILabel>(load, "Time"));
+		Set(Child(parent, "DialogDataHolder", typeof(DialogDataHolder)).GetComponent<DialogDataHolder>(), "dialogPrefabs", new[] { sys, null, load });
+	}
+
+	static NitroBgDrawer Layer(GameObject parent, string name)
+	{
+		var layer = Child(parent, name, typeof(MeshRenderer), typeof(NitroBgDrawer));
+		layer.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+		return layer.GetComponent<NitroBgDrawer>();
+	}
+
+	static NitroGraphic2D Screen2D(GameObject parent, string name)
+	{
+		var g2 = Child(parent, name, typeof(NitroGraphic2D)).GetComponent<NitroGraphic2D>();
+		g2.Camera = Widget<Camera>(g2.gameObject, "Camera");
+		g2.MasterFade = Widget<UITexture>(g2.gameObject, "MasterFade");
+		g2.ObjRoot = Child(g2.gameObject, "Obj");
+		for (int i = 0; i < 4; i++) g2.BG[i] = Layer(g2.gameObject, "BG" + i);
+		g2.BGExtra = Layer(g2.gameObject, "BGExtra");
+		return g2;
+	}
+
+	// The Boot scene's AppCore, run until the boot has loaded the Logo scene.
+	void Boot()
+	{
+		SceneManager.LoadScene((int)SceneName.Boot);
+		StandIn.Frame();
+		var go = new GameObject("AppCore");
+		Child(go, "Tutorial", typeof(Tutorial));
+		Child(go, "SEOnMemory");
+		Dialogs(go);
+		var g3 = Widget<NitroGraphic3D>(go, "3D");
+		g3.ModelRoot = Child(g3.gameObject, "Models").transform;
+		g3.PolyRootOrtho = Child(g3.gameObject, "Ortho").transform;
+		g3.PerspectivePlate = Widget<MeshRenderer>(g3.gameObject, "Plate");
+		var app = go.AddComponent<AppCore>();
+		app.NitroGraphic2D_A = Screen2D(go, "A");
+		app.NitroGraphic2D_B = Screen2D(go, "B");
+		app.NitroGraphic3D = g3;
+		RunUntil(() => loaded.Contains("Logo"));
+		loaded.Clear();
+		// As the logo screen does before any title or episode select shows.
+		EpisodeSelect.SetSelectableEpisode();
+	}
+
+	static void RunUntil(Func<bool> done, int frames = 600)
+	{
+		for (int i = 0; i < frames && !done(); i++) StandIn.Frame();
+		Assert.True(done());
+	}
+
+	// A finger on the DS lower screen's dot (x, y) for one frame, then lifted.
+	static void Tap(int x, int y, bool lift = true)
+	{
+		StandIn.Touch(x * 4 + 2, 768 - (y * 4 + 2), true);
+		StandIn.Frame();
+		if (!lift) return;
+		StandIn.Touch(x * 4 + 2, 768 - (y * 4 + 2), false);
+		StandIn.Frame();
+	}
+
+	static void Press(Component dialog, string button)
+	{
+		dialog.transform.Find(button).GetComponent<UIButton>().Press();
+	}
+
+	// The save files that the boot then reads: a slot of the given scenario.
+	static void SaveSlot(SaveData.FileTypes type, byte scenario)
+	{
+		var save = new SaveData(ClientDefine.SaveDataDirPath);
+		var slot = type == SaveData.FileTypes.AutoSave ? SaveData.AutoSaveData : SaveData.SuspendData;
+		slot.PlayData.GameFlag.ScenarioNum = scenario;
+		Assert.True(save.Save(type));
+	}
+
+	// The episode select as the title prefab holds it: a scroll view with a grid of five cells
+	// 300 apart and the centring on the grid. It starts hidden; Open shows it.
+	static EpisodeSelect EpisodeScreen(GameObject parent)
+	{
+		var go = Child(parent, "EpisodeSelect");
+		go.SetActive(false);
+		var select = go.AddComponent<EpisodeSelect>();
+		var view = Widget<UIScrollView>(go, "ScrollView");
+		var grid = Child(view.gameObject, "Grid", typeof(UIGrid), typeof(UICenterOnChild));
+		for (int i = 0; i < 5; i++) Child(grid, "Episode" + i).transform.localPosition = new Vector3(300 * i, 0, 0);
+		Set(select, "scrollView", view);
+		Set(select, "leftButton", Button(go, "Prev", select, "OnTapPrevButton"));
+		Set(select, "rightButton", Button(go, "Next", select, "OnTapNextButton"));
+		Set(select, "purchaseButton", Button(go, "Purchase", select, "OnTapPurchaseButton"));
+		Set(select, "startButton", Button(go, "Start", select, "OnTapStartButton"));
+		Set(select, "backButton", Button(go, "Back", select, "OnTapBackButton"));
+		return select;
+	}
+
+	// The Title scene with the title screen's objects: the tap sprite shown, the rest hidden.
+	ScreenTitle OpenTitle()
+	{
+		SceneManager.LoadScene((int)SceneName.Title);
+		StandIn.Frame();
+		var go = new GameObject("Screen_Title");
+		go.SetActive(false);
+		var title = go.AddComponent<ScreenTitle>();
+		Set(title, "tapScreenSprite", Widget<UISprite>(go, "TapScreen"));
+		Set(title, "background", Widget<UISprite>(go, "Background"));
+		Set(title, "optionButton", Button(go, "Option", title, "OnTapOptionButton"));
+		var none = Child(go, "NoneSaveData");
+		Button(none, "Episode", title, "OnTapEpisodeButton");
+		var exists = Child(go, "ExistsSaveData");
+		Button(exists, "Resume", title, "OnTapResumeButton");
+		Set(title, "objectsWhenNoneSaveData", none);
+		Set(title, "objectsWhenExistsSaveData", exists);
+		Set(title, "episodeSelect", EpisodeScreen(go));
+		Set(title, "label", Widget<UILabel>(go, "Label"));
+		foreach (var anchor in new[] { "buttonAnchorA1", "buttonAnchorA2", "buttonAnchorB1", "buttonAnchorB2", "buttonAnchorB3" })
+			Set(title, anchor, Child(go, anchor));
+		foreach (var hidden in new Component[] { title.transform.Find("Background"), title.transform.Find("Option") })
+			hidden.gameObject.SetActive(false);
+		none.SetActive(false);
+		exists.SetActive(false);
+		go.SetActive(true);
+		StandIn.Frame(3);
+		return title;
+	}
+
+	static bool Shown(Component screen, string path)
+	{
+		return screen.transform.Find(path).gameObject.activeSelf;
+	}
+
+	// Job 5
+	[Theory]
+	[InlineData(false, false, "Title")]
+	[InlineData(true, false, "Title")]
+	[InlineData(true, true, "Game")]
+	public void Logo_AutoSaveAsksToLoad_YesResumesIt_NoOrNoSaveShowsLogoThenTitle(bool autoSave, bool yes, string scene)
+	{
+		Fresh();
+		if (autoSave) SaveSlot(SaveData.FileTypes.AutoSave, 3);
+		Boot();
+
+		var image = Child(null, "LogoImage");
+		Set(new GameObject("ScreenLogo").AddComponent<ScreenLogo>(), "logoImage", image);
+		StandIn.Frame();
+
+		var dialog = UnityEngine.Object.FindObjectOfType<LoadDialog>();
+		Assert.Equal(autoSave, dialog != null);
+		Assert.Equal(!autoSave, image.activeSelf);
+		if (dialog != null)
+		{
+			Assert.True(Shown(dialog, "AutoSaveText"));
+			Assert.False(Shown(dialog, "SuspendText"));
+			Press(dialog, yes ? "Yes" : "No");
+			RunUntil(() => !Dialog.Exists);
+			StandIn.Frame();
+			Assert.Equal(!yes, image.activeSelf);
+		}
+
+		RunUntil(() => loaded.Count > 0);
+		StandIn.Frame(2);
+		Assert.Equal(new[] { scene }, loaded);
+		if (yes) Assert.Equal(3, SaveData.PlayData.GameFlag.ScenarioNum);
+	}
+
+	// Job 6
+	[Fact]
+	public void Title_TapShowsResumeGroupForSuspendData_ResumeLoadsTheSuspendedScenario()
+	{
+		Fresh();
+		SaveSlot(SaveData.FileTypes.Suspend, 2);
+		Boot();
+		var title = OpenTitle();
+		Assert.True(Shown(title, "TapScreen"));
+		Assert.False(Shown(title, "ExistsSaveData"));
+
+		Tap(128, 96);
+		Assert.False(Shown(title, "TapScreen"));
+		Assert.True(Shown(title, "ExistsSaveData"));
+		Assert.False(Shown(title, "NoneSaveData"));
+		Assert.True(Shown(title, "Background"));
+		Assert.True(Shown(title, "Option"));
+
+		title.transform.Find("ExistsSaveData/Resume").GetComponent<UIButton>().Press();
+		StandIn.Frame();
+		var dialog = UnityEngine.Object.FindObjectOfType<LoadDialog>();
+		Assert.True(Shown(dialog, "SuspendText"));
+		Assert.False(Shown(dialog, "AutoSaveText"));
+		Press(dialog, "Yes");
+		RunUntil(() => loaded.Contains("Game"));
+		Assert.Equal(2, SaveData.PlayData.GameFlag.ScenarioNum);
+	}
+
+	[Fact]
+	public void Title_TapWithoutSuspendData_ShowsNewGameGroup()
+	{
+		Fresh();
+		Boot();
+		var title = OpenTitle();
+		Tap(128, 96);
+		Assert.True(Shown(title, "NoneSaveData"));
+		Assert.False(Shown(title, "ExistsSaveData"));
+	}
+
+	[Fact]
+	public void Title_BackKey_ClosesOpenEpisodeSelectFirst_ThenAsksToQuit()
+	{
+		Fresh();
+		Boot();
+		var title = OpenTitle();
+		title.OpenEpisodeSelect(1);
+		StandIn.Frame();
+		StandIn.Back();
+		StandIn.Frame();
+		RunUntil(() => !title.EpisodeSelector.IsActive);
+		Assert.False(Dialog.Exists);
+
+		StandIn.Frame(5);
+		StandIn.Back();
+		StandIn.Frame();
+		var quit = UnityEngine.Object.FindObjectOfType<SystemDialog>();
+		Assert.Equal(Localization.Get("SYS_DLG_QUIT_APP"), quit.GetComponentInChildren<UILabel>().text);
+		Assert.False(StandIn.QuitRequested);
+		Press(quit, "Yes");
+		Assert.True(StandIn.QuitRequested);
+	}
+
+	[Fact]
+	public void Title_SecretTapSequence_HiddenTextStaysHidden()
+	{
+		Fresh();
+		Boot();
+		// The text asset is content the program does not ship; any bytes stand for it.
+		string asset = Path.Combine(AppContext.BaseDirectory, "Resources", "chr11.bytes");
+		Directory.CreateDirectory(Path.GetDirectoryName(asset));
+		File.WriteAllBytes(asset, new byte[] { 0x3A, 0x91, 0x07, 0xC4 });
+		try
+		{
+			var title = OpenTitle();
+			var label = title.transform.Find("Label").GetComponent<UILabel>();
+			label.enabled = false;
+			// Upper and lower spot in turn; the sixth tap is held on the lower spot.
+			for (int i = 0; i < 5; i++) Tap(144, i % 2 == 0 ? 16 : 176);
+			Tap(144, 176, false);
+			Assert.False(label.enabled);
+
+			StandIn.Frame();
+			Assert.True(label.enabled);
+			Assert.Equal("error", label.text);
+
+			StandIn.Touch(0, 0, false);
+			StandIn.Frame();
+			Assert.False(label.enabled);
+		}
+		finally
+		{
+			File.Delete(asset);
+		}
+	}
+
+	// Job 7
+	[Fact]
+	public void EpisodeSelect_OpenAtTwo_NextToThree_StartGoesToThatScenario()
+	{
+		Fresh();
+		Boot();
+		SceneManager.LoadScene((int)SceneName.Title);
+		StandIn.Frame();
+		var select = EpisodeScreen(null);
+
+		select.Open(2);
+		Assert.True(select.IsActive);
+		Assert.Equal(2, select.SelectedEpisodeNum);
+		Assert.Equal(-600f, select.transform.Find("ScrollView").localPosition.x);
+		Assert.True(Shown(select, "Prev"));
+		Assert.True(Shown(select, "Next"));
+		Assert.True(Shown(select, "Start"));
+		Assert.False(Shown(select, "Purchase"));
+
+		select.transform.Find("Next").GetComponent<UIButton>().Press();
+		Assert.Equal(3, select.SelectedEpisodeNum);
+		select.transform.Find("Start").GetComponent<UIButton>().Press();
+		RunUntil(() => loaded.Contains("Game"));
+		Assert.Equal(3, SaveData.PlayData.GameFlag.ScenarioNum);
+	}
+
+	[Theory]
+	[InlineData(0, 0, false, true)]
+	[InlineData(4, 3, true, false)]
+	public void EpisodeSelect_EndsHideTheirArrow_PrevMovesBack(int open, int prev, bool left, bool right)
+	{
+		Fresh();
+		Boot();
+		var select = EpisodeScreen(null);
+		select.Open(open);
+		Assert.Equal(left, Shown(select, "Prev"));
+		Assert.Equal(right, Shown(select, "Next"));
+		if (open > 0) select.transform.Find("Prev").GetComponent<UIButton>().Press();
+		Assert.Equal(prev, select.SelectedEpisodeNum);
+	}
+
+	// The unlock mask that picks purchase or start: from episode 0 alone, a purchase adds its own.
+	[Theory]
+	[InlineData(0, 0b11111)]
+	[InlineData(1, 0b00011)]
+	[InlineData(4, 0b10001)]
+	public void EpisodeSelect_PurchaseUnlocksItsEpisodes(int item, int mask)
+	{
+		Fresh();
+		typeof(EpisodeSelect).GetField("selectableEpisode", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 1);
+		EpisodeSelect.OpenEpisode(item);
+		for (int i = 0; i < 5; i++) Assert.Equal((mask >> i & 1) != 0, EpisodeSelect.IsSelectableEpisode(i));
+	}
+
+	// Job 28
+	[Fact]
+	public void ScreenControllers_InitThenDisplay_TitleAppendedToScreenView()
+	{
+		Fresh();
+		var title = new GameObject("TitleScreen", typeof(TitleSController));
+		var option = new GameObject("OptionScreen", typeof(OptionSController));
+		StandIn.Frame();
+
+		Assert.Equal(ScreenView.SharedInstance.transform, title.transform.parent);
+		Assert.Null(option.transform.parent);
+		// The prefabs are Unity content: the stand-in has none, so no child is made.
+		Assert.Equal(0, title.transform.childCount);
+		Assert.Equal(0, option.transform.childCount);
+	}
+}

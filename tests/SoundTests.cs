@@ -1,0 +1,69 @@
+// Job 24, the SE half: AppCore.PlaySE and the game's sound object over a booted AppCore.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class SoundTests
+{
+	static GKJ1.Sound Boot()
+	{
+		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h7sound", Guid.NewGuid().ToString("N")));
+		StandIn.Scenes(Enum.GetNames(typeof(SceneName)).Where(n => n != "None").ToArray());
+		GKJ1Core.ForceUnPauseNitroMainLoop();
+		var core = new GameObject("AppCore");
+		new GameObject("Tutorial", typeof(Tutorial)).transform.SetParent(core.transform, false);
+		new GameObject("SEOnMemory");
+		core.AddComponent<AppCore>();
+		for (int i = 0; i < 600 && SceneManager.GetActiveScene().name != "Logo"; i++) StandIn.Frame();
+		Assert.True(AppCore.IsReady);
+		return AppCore.gkj1._Gkj1Sound;
+	}
+
+	static AudioSource SeSource()
+	{
+		return SoundControl.SharedInstance.GetComponents<AudioSource>().Single(s => s.clip != null);
+	}
+
+	// Job 24: the cue's SE file played at the SE volume.
+	[Fact]
+	public void PlaySE_PlaysTheCuesFileAtSeVolume()
+	{
+		Boot();
+		SaveData.System.SeVolume = 0.4f;
+		AppCore.PlaySE(23);
+
+		Assert.Equal("SE_OLD_26", StandIn.SoundsPlayed.Last());
+		AudioSource se = SeSource();
+		Assert.Equal(0.4f, se.volume);
+		Assert.False(se.loop);
+		Assert.True(se.isPlaying);
+	}
+
+	// A looping SE pauses, resumes and stops; a save keeps it only while it plays, never a one-shot.
+	[Fact]
+	public void LoopingSe_PauseResumeStop_SaveKeepsItOnlyWhilePlaying()
+	{
+		GKJ1.Sound sound = Boot();
+		var status = new GamePlayStatus();
+		Func<int> saved = () => { status.CollectFrom(AppCore.gkj1); return status.GameUse.now_se; };
+
+		AppCore.PlaySE(27);
+		Assert.True(SeSource().loop);
+		Assert.Equal(27, saved());
+		sound.SePause(true);
+		Assert.False(SoundControl.SharedInstance.IsPlaySE);
+		Assert.Equal(0, saved());
+		sound.SePause(false);
+		Assert.Equal(27, saved());
+		sound.SeStop((int)GKJ1.Se.Mode.Normal);
+		Assert.False(SeSource().isPlaying);
+		Assert.Equal(0, AppCore.gkj1.SeCtrlGet());
+
+		AppCore.PlaySE(2);
+		Assert.Equal(2, AppCore.gkj1.SeCtrlGet());
+		Assert.Equal(0, saved());
+	}
+}
