@@ -34,7 +34,7 @@ public class ScreenLogo : MonoBehaviour
 				.OnCloseEvent += (Dialog.ButtonTypes tapButton) => {
 					// The flag is read only after the second wait loop, once the dialog has closed
 					// and this handler has run.
-					isLoadAutoSave	= tapButton == Dialog.ButtonTypes.No;	// YESタップ時にロードする
+					isLoadAutoSave	= tapButton == Dialog.ButtonTypes.Yes;	// YESタップ時にロードする
 				}
 				;
 		}
