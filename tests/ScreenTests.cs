@@ -264,7 +264,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void Title_TapWithoutSuspendData_ShowsNewGameGroup()
+	public void Title_NoSuspendData_EpisodeButtonOpensSelect_BackKeyClosesItThenAsksToQuit()
 	{
 		Fresh();
 		Boot();
@@ -272,16 +272,11 @@ public class ScreenTests
 		Tap(128, 96);
 		Assert.True(Shown(title, "NoneSaveData"));
 		Assert.False(Shown(title, "ExistsSaveData"));
-	}
 
-	[Fact]
-	public void Title_BackKey_ClosesOpenEpisodeSelectFirst_ThenAsksToQuit()
-	{
-		Fresh();
-		Boot();
-		var title = OpenTitle();
-		title.OpenEpisodeSelect(1);
-		StandIn.Frame();
+		title.transform.Find("NoneSaveData/Episode").GetComponent<UIButton>().Press();
+		RunUntil(() => title.EpisodeSelector.IsActive);
+		Assert.Equal(0, title.EpisodeSelector.SelectedEpisodeNum);
+		StandIn.Frame(5);
 		StandIn.Back();
 		StandIn.Frame();
 		RunUntil(() => !title.EpisodeSelector.IsActive);
