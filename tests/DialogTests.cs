@@ -255,13 +255,13 @@ public class DialogTests
 		Setup();
 		EpisodeSelect.SetSelectableEpisode();
 		var flag = new GameFlagData();
-		flag.ScenarioNum = 1;
+		flag.ScenarioNum = 0;
 		var load = LoadDialog.Open(flag, true);
 		var closed = Dialog.ButtonTypes.None;
 		load.OnCloseEvent += b => closed = b;
 		Assert.True(Get<GameObject>(load, "autoSaveLoadText").activeSelf);
 		Assert.False(Get<GameObject>(load, "suspendLoadText").activeSelf);
-		Assert.Equal("storyname_02", Get<UISprite>(load, "saveDataEpisodeNameSprite").spriteName);
+		Assert.Equal("storyname_01", Get<UISprite>(load, "saveDataEpisodeNameSprite").spriteName);
 		Assert.Equal(SaveDataNavigator.GetChapterSpriteName(flag), Get<UISprite>(load, "saveDataChapterNameSprite").spriteName);
 
 		Tap(load, "OnTapButtonYes");
@@ -277,7 +277,7 @@ public class DialogTests
 	public void LoadDialogNotPurchasedClosesWithPurchase()
 	{
 		Setup();
-		typeof(EpisodeSelect).GetField("selectableEpisode", Fields).SetValue(null, 1);
+		EpisodeSelect.SetSelectableEpisode();
 		var flag = new GameFlagData();
 		flag.ScenarioNum = 3;
 		var load = LoadDialog.Open(flag, false);

@@ -150,7 +150,7 @@ public class PurchaseTests
 	public void PaidAllEpisodes_FlagReceiptSuccess_EveryEpisodeUnlocked()
 	{
 		Setup();
-		typeof(EpisodeSelect).GetField("selectableEpisode", Fields).SetValue(null, 1);
+		EpisodeSelect.SetSelectableEpisode();
 		InAppBillingPlugin.MarkPaid(IAPProduct.IDList[0]);
 		var store = Open(id => EpisodeSelect.OpenEpisode(id));
 

@@ -94,8 +94,9 @@ public class ScreenTests
 		return g2;
 	}
 
-	// The Boot scene's AppCore, run until the boot has loaded the Logo scene.
-	void Boot()
+	// The Boot scene's AppCore, run until the boot has loaded the Logo scene; the products given
+	// are marked bought.
+	void Boot(params int[] owned)
 	{
 		SceneManager.LoadScene((int)SceneName.Boot);
 		StandIn.Frame();
@@ -113,6 +114,7 @@ public class ScreenTests
 		app.NitroGraphic3D = g3;
 		RunUntil(() => loaded.Contains("Logo"));
 		loaded.Clear();
+		foreach (int i in owned) AppCore.SharedInstance.OptionalData.GetDataFromId(IAPProduct.IDList[i]).SetFlag(true);
 		// As the logo screen does before any title or episode select shows.
 		EpisodeSelect.SetSelectableEpisode();
 	}
@@ -210,7 +212,7 @@ public class ScreenTests
 	{
 		Fresh();
 		if (autoSave) SaveSlot(SaveData.FileTypes.AutoSave, 3);
-		Boot();
+		Boot(3);
 
 		var image = Child(null, "LogoImage");
 		Set(new GameObject("ScreenLogo").AddComponent<ScreenLogo>(), "logoImage", image);
@@ -241,7 +243,7 @@ public class ScreenTests
 	{
 		Fresh();
 		SaveSlot(SaveData.FileTypes.Suspend, 2);
-		Boot();
+		Boot(2);
 		var title = OpenTitle();
 		Assert.True(Shown(title, "TapScreen"));
 		Assert.False(Shown(title, "ExistsSaveData"));
@@ -330,7 +332,7 @@ public class ScreenTests
 	public void EpisodeSelect_OpenAtTwo_NextToThree_StartGoesToThatScenario()
 	{
 		Fresh();
-		Boot();
+		Boot(0);
 		SceneManager.LoadScene((int)SceneName.Title);
 		StandIn.Frame();
 		var select = EpisodeScreen(null);
@@ -374,7 +376,7 @@ public class ScreenTests
 	public void EpisodeSelect_PurchaseUnlocksItsEpisodes(int item, int mask)
 	{
 		Fresh();
-		typeof(EpisodeSelect).GetField("selectableEpisode", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 1);
+		EpisodeSelect.SetSelectableEpisode();
 		EpisodeSelect.OpenEpisode(item);
 		for (int i = 0; i < 5; i++) Assert.Equal((mask >> i & 1) != 0, EpisodeSelect.IsSelectableEpisode(i));
 	}

@@ -9,9 +9,9 @@ public class EpisodeSelect : MonoBehaviour
 {
 	private static int selectableEpisode = 1;
 	/// <summary>
-	/// 31 is 0b11111, so by default all five bits are set and every episode is selectable.
+	/// Only episode 0 is selectable without a purchase; SetSelectableEpisode adds the owned ones.
 	/// </summary>
-	private static int defaultSelectableEpisode = 31;
+	private static int defaultSelectableEpisode = 1;
 	public int SelectedEpisodeNum { get; private set; } = 0;
 	[SerializeField] UIButton leftButton = default;
 	[SerializeField] UIButton rightButton = default;

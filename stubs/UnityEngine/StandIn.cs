@@ -84,8 +84,6 @@ namespace UnityEngine
 			Input.s_back = s_backPending;
 			s_backPending = false;
 
-			// What the host destroyed or loaded between frames is done before any script runs.
-			World.RunDestroys();
 			SceneManager.RunPendingLoads();
 
 			// Start once, for every script that runs; scripts made by a Start get theirs too.
