@@ -40,8 +40,6 @@ namespace UnityEngine
 				World.EnabledChanged(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_enabled && !m_destroyed && m_gameObject.activeInHierarchy; } }
 	}
 
 	public partial class MonoBehaviour : Behaviour

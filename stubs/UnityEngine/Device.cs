@@ -1,12 +1,9 @@
 // Stand-in for the Unity engine's device and player classes (not rebuilt): Time, Application,
 // Screen, SystemInfo, Input, Handheld and Debug, with the device's side set by StandIn.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { Android = 11 }
-
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
@@ -49,7 +46,6 @@ namespace UnityEngine
 		public static string temporaryCachePath { get { return s_temporaryCachePath; } }
 		internal static string s_streamingAssetsPath = System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 		public static string streamingAssetsPath { get { return s_streamingAssetsPath; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
