@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using ElbeRix.Unity;
 using ElbeRix.Unity.IO;
-using ElbeRix.Unity.Nitro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Scene;
 
 // Jobs 19, 1, 2, 3, 4, 16, 17, 18, 27, 32: the start, the boot behind it and what the boot loads.
 public class BootTests
@@ -18,98 +17,16 @@ public class BootTests
 
 	void Fresh()
 	{
-		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h5-boot-" + Guid.NewGuid().ToString("N")));
-		StandIn.Scenes(Enum.GetNames(typeof(SceneName)).Where(n => n != "None").ToArray());
+		Scene.Fresh();
 		StandIn.SceneLoaded += loaded.Add;
 		Application.logMessageReceived += (text, stack, type) => logs.Add(text);
-		GKJ1Core.ForceUnPauseNitroMainLoop();
 		TouchInput.Initialize();
 		Localization.language = "English";
 		KeyChainBinding.Init(MCSystem.PermanentDirectoryPath, ClientDefine.KeyAndroidKeyChain);
 		new SaveData(ClientDefine.SaveDataDirPath);
 	}
 
-	static GameObject Child(GameObject parent, string name, params Type[] types)
-	{
-		var go = new GameObject(name, types);
-		if (parent != null) go.transform.SetParent(parent.transform);
-		return go;
-	}
-
-	// A serialized field, as the scene or prefab sets it.
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
-
-	// The dialog holder with the plainest system dialog view; the prefab waits under an inactive holder.
-	static void Dialogs(GameObject parent)
-	{
-		var prefabs = Child(parent, "Prefabs");
-		prefabs.SetActive(false);
-		var view = Child(prefabs, "SystemDialog", typeof(UIPanel), typeof(SystemDialog));
-		var ok = Child(view, "OK", typeof(UIButton));
-		ok.GetComponent<UIButton>().onClick.Add(new EventDelegate(view.GetComponent<SystemDialog>(), "OnTapButtonOK"));
-		Set(view.GetComponent<SystemDialog>(), "buttonOK", ok.GetComponent<UIButton>());
-		Set(view.GetComponent<SystemDialog>(), "message", Child(view, "Message", typeof(UILabel)).GetComponent<UILabel>());
-		Set(Child(parent, "DialogDataHolder", typeof(DialogDataHolder)).GetComponent<DialogDataHolder>(), "dialogPrefabs", new[] { view });
-	}
-
-	static NitroGraphic2D Screen2D(GameObject parent, string name)
-	{
-		var g2 = Child(parent, name, typeof(NitroGraphic2D)).GetComponent<NitroGraphic2D>();
-		g2.Camera = Child(g2.gameObject, "Camera", typeof(Camera)).GetComponent<Camera>();
-		g2.MasterFade = Child(g2.gameObject, "MasterFade", typeof(UITexture)).GetComponent<UITexture>();
-		g2.ObjRoot = Child(g2.gameObject, "Obj");
-		for (int i = 0; i < 4; i++) g2.BG[i] = Bg(g2.gameObject, "BG" + i);
-		g2.BGExtra = Bg(g2.gameObject, "BGExtra");
-		return g2;
-	}
-
-	static NitroBgDrawer Bg(GameObject parent, string name)
-	{
-		var bg = Child(parent, name, typeof(NitroBgDrawer)).GetComponent<NitroBgDrawer>();
-		bg.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Nitro/BG"));
-		return bg;
-	}
-
-	// The Boot scene: AppCore with what its Awake needs (a Tutorial child, SEOnMemory) and the
-	// screens and dialogs its prefab holds.
-	static AppCore OpenBoot()
-	{
-		SceneManager.LoadScene((int)SceneName.Boot);
-		StandIn.Frame();
-		var go = new GameObject("AppCore");
-		Child(go, "Tutorial", typeof(Tutorial));
-		Child(go, "SEOnMemory");
-		Dialogs(go);
-		var g3 = Child(go, "3D", typeof(NitroGraphic3D)).GetComponent<NitroGraphic3D>();
-		g3.ModelRoot = Child(g3.gameObject, "Models").transform;
-		g3.PolyRootOrtho = Child(g3.gameObject, "Ortho").transform;
-		g3.PerspectivePlate = Child(g3.gameObject, "Plate", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-		var app = go.AddComponent<AppCore>();
-		app.NitroGraphic2D_A = Screen2D(go, "A");
-		app.NitroGraphic2D_B = Screen2D(go, "B");
-		app.NitroGraphic3D = g3;
-		return app;
-	}
-
-	static void RunUntil(Func<bool> done, int frames = 600)
-	{
-		for (int i = 0; i < frames && !done(); i++) StandIn.Frame();
-		Assert.True(done());
-	}
-
 	static SystemDialog ShownDialog() { return UnityEngine.Object.FindObjectOfType<SystemDialog>(); }
-
-	static string Text(SystemDialog d) { return d.GetComponentInChildren<UILabel>().text; }
-
-	AppCore Booted()
-	{
-		var app = OpenBoot();
-		RunUntil(() => loaded.Contains("Logo"));
-		return app;
-	}
 
 	// Job 19
 	[Fact]
@@ -123,8 +40,8 @@ public class BootTests
 		StandIn.Frame();
 
 		var first = ShownDialog();
-		Assert.Equal(Localization.Get("DIALOG_NETWORK_FAILED"), Text(first));
-		Assert.NotEqual("DIALOG_NETWORK_FAILED", Text(first));
+		Assert.Equal(Localization.Get("DIALOG_NETWORK_FAILED"), Message(first));
+		Assert.NotEqual("DIALOG_NETWORK_FAILED", Message(first));
 		Assert.Single(logs, l => l.Contains("refused"));
 
 		first.GetComponentInChildren<UIButton>().Press();
@@ -171,7 +88,7 @@ public class BootTests
 	public void Reboot_StopsSound_LocksInput_Scene2_BootsAgain()
 	{
 		Fresh();
-		var app = Booted();
+		var app = Boot();
 		var old = AppCore.gkj1;
 		old.C_Cur_dx = 5;
 		AppCore.PlaySE(2);
@@ -214,10 +131,10 @@ public class BootTests
 	public void SetError_LackOfLocalStorage_DialogThenQuitAfterOk()
 	{
 		Fresh();
-		var app = Booted();
+		var app = Boot();
 		app.SetError(AppErrorType.LackOfLocalStorage);
 		var dialog = ShownDialog();
-		Assert.Equal(Localization.Get("AppError_LackOfLocalStorage_Android"), Text(dialog));
+		Assert.Equal(Localization.Get("AppError_LackOfLocalStorage_Android"), Message(dialog));
 
 		dialog.GetComponentInChildren<UIButton>().Press();
 		Assert.True(TouchInput.IsLock);
@@ -234,9 +151,9 @@ public class BootTests
 	public void SetError_Fatal_DialogWithoutButtons_NoQuit()
 	{
 		Fresh();
-		var app = Booted();
+		var app = Boot();
 		app.SetError(AppErrorType.Fatal);
-		Assert.Equal(Localization.Get("AppError_Fatal"), Text(ShownDialog()));
+		Assert.Equal(Localization.Get("AppError_Fatal"), Message(ShownDialog()));
 		Assert.Null(ShownDialog().GetComponentInChildren<UIButton>());
 		StandIn.Frame(120);
 		Assert.False(StandIn.QuitRequested);
@@ -247,7 +164,7 @@ public class BootTests
 	public void MainLoop_InputReadEachFrame_LowSpecTwoSteps_StopsWhileDialogOpen()
 	{
 		Fresh();
-		var app = Booted();
+		var app = Boot();
 		SaveData.System.IsLowSpecMode = true;
 		app.InitFrameRate();
 		Assert.Equal(30, Application.targetFrameRate);
@@ -352,7 +269,7 @@ public class BootTests
 	public void GameReset_AndStartGame()
 	{
 		Fresh();
-		Booted();
+		Boot();
 		SaveData.PlayData.GameFlag.ScenarioNum = 3;
 		SaveData.PlayData.GameFlag.HP.hp_now = 4;
 		AppCore.gkj1.C_Cur_dx = 9;

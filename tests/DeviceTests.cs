@@ -3,17 +3,11 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 // Jobs 24 (vibration), 26, 30, 31 and 33: the small device-facing parts.
 public class DeviceTests
 {
-	static string Fresh()
-	{
-		string folder = Path.Combine(Path.GetTempPath(), "h4-device-" + Guid.NewGuid().ToString("N"));
-		StandIn.Reset(folder);
-		return folder;
-	}
-
 	[Fact]
 	public void Vibration_OnlyWhenTheSettingIsOn()
 	{

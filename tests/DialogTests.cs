@@ -1,92 +1,19 @@
 // Jobs 10-14: the dialogs, opened through Dialog.Open as the game opens them, over a booted AppCore.
-using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using Unity.Widget;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Scene;
 
 public class DialogTests
 {
-	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-	// A booted AppCore (the dialogs play their SE through it, as job 1 leaves it) and a
-	// DialogDataHolder holding the dialog prefabs as Unity's loader gives them: the dialog, its
-	// UIPanel, a child per widget field, and each control calling the handler that "field=Handler"
-	// names ("Handler" alone: a button of its own).
+	// A booted AppCore (the dialogs play their SE through it, as job 1 leaves it) with the dialog
+	// prefabs its DialogDataHolder holds.
 	static void Setup()
 	{
-		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h6dialog", Guid.NewGuid().ToString("N")));
-		StandIn.Scenes(Enum.GetNames(typeof(SceneName)).Where(n => n != "None").ToArray());
-		GKJ1Core.ForceUnPauseNitroMainLoop();
-		var core = new GameObject("AppCore");
-		new GameObject("Tutorial", typeof(Tutorial)).transform.SetParent(core.transform, false);
-		new GameObject("SEOnMemory");
-		core.AddComponent<AppCore>();
-		for (int i = 0; i < 600 && SceneManager.GetActiveScene().name != "Logo"; i++) StandIn.Frame();
-		Assert.True(AppCore.IsReady);
-
-		var shelf = new GameObject("Prefabs");
-		shelf.SetActive(false);
-		var option = Prefab<OptionDialog>(shelf, "bgmVolumeSlider=OnValueChange_BGM", "seVolumeSlider=OnValueChange_SE",
-			"viblationToggle=OnValueChange_Viblation", "msgSkipToggle=OnValueChange_MsgSkip", "ctrlTypeToggle=OnValueChange_CtrlType",
-			"lowSpecToggle=OnValueChange_LowSpec", "backButton=OnTapButtonBack", "licenseCloseButton=OnTapButtonLicenseClose",
-			"OnTapButtonDefault", "OnTapButtonLicenseOpen");
-		Get<GameObject>(option.GetComponent<OptionDialog>(), "licenseWindow").AddComponent<UIPanel>();
-		var holder = new GameObject("DialogDataHolder").AddComponent<DialogDataHolder>();
-		typeof(DialogDataHolder).GetField("dialogPrefabs", Fields).SetValue(holder, new[] {
-			Prefab<SystemDialog>(shelf, "buttonOK=OnTapButtonOK", "buttonYes=OnTapButtonYes", "buttonNo=OnTapButtonNo"),
-			Prefab<SaveDialog>(shelf, "noButton=OnTapButtonNo", "OnTapButtonYes", "OnTapButtonTitle", "OnTapButtonOption"),
-			Prefab<LoadDialog>(shelf, "noButton=OnTapButtonNo", "OnTapButtonYes"),
-			option,
-			Prefab<RetryDialog>(shelf, "OnTapButtonRetry", "OnTapButtonTitle") });
-	}
-
-	static GameObject Prefab<T>(GameObject shelf, params string[] wires) where T : Dialog
-	{
-		var go = new GameObject(typeof(T).Name, typeof(UIPanel), typeof(T));
-		go.transform.SetParent(shelf.transform, false);
-		var dialog = go.GetComponent<T>();
-		for (var t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
-			foreach (var f in t.GetFields(Fields | BindingFlags.DeclaredOnly).Where(f => f.IsDefined(typeof(SerializeField))))
-			{
-				var child = new GameObject(f.Name);
-				child.transform.SetParent(go.transform, false);
-				child.SetActive(f.FieldType != typeof(GameObject));
-				f.SetValue(dialog, f.FieldType == typeof(GameObject) ? child : child.AddComponent(f.FieldType));
-			}
-		foreach (var wire in wires)
-		{
-			var names = wire.Split('=');
-			var widget = names.Length > 1 ? Get<Component>(dialog, names[0]) : new GameObject(wire, typeof(UIButton)).GetComponent<UIButton>();
-			widget.transform.SetParent(go.transform, false);
-			var list = widget is UIButton b ? b.onClick : widget is UIToggle tg ? tg.onChange : ((UISlider)widget).onChange;
-			list.Add(new EventDelegate(dialog, names.Last()));
-		}
-		return go;
-	}
-
-	static T Get<T>(object owner, string field)
-	{
-		for (var t = owner.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(field, Fields | BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(owner);
-		}
-		throw new ArgumentException(field);
-	}
-
-	// The button (or control) of the dialog that calls this handler.
-	static void Tap(Dialog dialog, string handler)
-	{
-		dialog.GetComponentsInChildren<UIButton>(true).First(b => b.onClick.Any(e => e.methodName == handler)).Press();
-	}
-
-	static SystemDialog Top()
-	{
-		return (SystemDialog)UnityEngine.Object.FindObjectsOfType<Dialog>().Single(d => d.IsCurrent);
+		Scene.Fresh();
+		Boot();
 	}
 
 	static string SaveFile(SaveData.FileTypes type)

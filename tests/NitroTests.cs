@@ -1,10 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using ElbeRix.Unity.Nitro;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 // Jobs 20-23: touch input, the DS 2D screens, the 3D screen and the camera fitting, on objects
 // wired as the Boot scene holds them.
@@ -12,42 +12,13 @@ public class NitroTests
 {
 	static void Fresh()
 	{
-		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h4-nitro-" + Guid.NewGuid().ToString("N")));
+		Scene.Fresh();
 		Graphics.Initialize();
 		TouchScreen.Initialize(1024f, 768f);
 		TouchInput.Initialize();
 		// Two reads without a touch leave no touch behind from an earlier test.
 		TouchInput.Read();
 		TouchInput.Read();
-	}
-
-	static NitroBgDrawer Bg(string name)
-	{
-		var bg = new GameObject(name).AddComponent<NitroBgDrawer>();
-		bg.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Nitro/BG"));
-		bg.GetComponent<Renderer>().material.mainTexture = new Texture2D(256, 256);
-		return bg;
-	}
-
-	static NitroGraphic2D Screen2D(NitroGraphic2D.EngineType type)
-	{
-		var g = new GameObject("G2" + type).AddComponent<NitroGraphic2D>();
-		g.Type = type;
-		g.Camera = new GameObject("Camera", typeof(Camera)).GetComponent<Camera>();
-		g.MasterFade = new GameObject("MasterFade").AddComponent<UITexture>();
-		g.ObjRoot = new GameObject("ObjRoot");
-		for (int i = 0; i < 4; i++) g.BG[i] = Bg("BG" + i);
-		g.BGExtra = Bg("BGExtra");
-		return g;
-	}
-
-	static NitroGraphic3D Screen3D()
-	{
-		var g = new GameObject("G3").AddComponent<NitroGraphic3D>();
-		g.ModelRoot = new GameObject("ModelRoot").transform;
-		g.PolyRootOrtho = new GameObject("PolyRootOrtho").transform;
-		g.PerspectivePlate = new GameObject("Plate").AddComponent<MeshRenderer>();
-		return g;
 	}
 
 	static Material Mat(NitroBgDrawer bg) { return bg.GetComponent<Renderer>().material; }

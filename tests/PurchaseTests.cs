@@ -2,7 +2,6 @@
 // booted AppCore, and IABReceiver's messages as the billing stand-in sends them.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using GKJ1Purchase;
@@ -10,86 +9,27 @@ using jp.co.meldavel.inappbillingplugin;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Scene;
 
 public class PurchaseTests
 {
-	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
 	int bought = -1;
 	int purchaseFails;
 	List<Dialog.ButtonTypes> closed = new List<Dialog.ButtonTypes>();
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, Fields).SetValue(target, value);
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go.AddComponent<T>();
-	}
-
-	static UIButton Button(GameObject parent, MonoBehaviour target, string handler)
-	{
-		var button = Child<UIButton>(parent, handler);
-		button.onClick.Add(new EventDelegate(target, handler));
-		return button;
-	}
-
 	// A fresh device with the receiver the billing plugin answers (the object IABReceiver makes once a process).
 	static IABReceiver Fresh()
 	{
-		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h7purchase", Guid.NewGuid().ToString("N")));
+		Scene.Fresh();
 		return new GameObject("IABReceiver").AddComponent<IABReceiver>();
 	}
 
-	// A booted AppCore (flags and SE live there) and the dialog prefabs as Unity's loader gives them:
+	// A booted AppCore (flags and SE live there) with the dialog prefabs its DialogDataHolder holds:
 	// the system dialog, and the store dialog with one panel per BillingItemName.
 	static void Setup()
 	{
 		Fresh();
-		StandIn.Scenes(Enum.GetNames(typeof(SceneName)).Where(n => n != "None").ToArray());
-		GKJ1Core.ForceUnPauseNitroMainLoop();
-		var core = new GameObject("AppCore");
-		new GameObject("Tutorial", typeof(Tutorial)).transform.SetParent(core.transform, false);
-		new GameObject("SEOnMemory");
-		core.AddComponent<AppCore>();
-		for (int i = 0; i < 600 && SceneManager.GetActiveScene().name != "Logo"; i++) StandIn.Frame();
-		Assert.True(AppCore.IsReady);
-
-		var shelf = new GameObject("Prefabs");
-		shelf.SetActive(false);
-		var system = new GameObject("SystemDialog", typeof(UIPanel), typeof(SystemDialog));
-		system.transform.SetParent(shelf.transform, false);
-		var dialog = system.GetComponent<SystemDialog>();
-		Set(dialog, "message", Child<UILabel>(system, "message"));
-		foreach (var name in new[] { "OK", "Yes", "No" })
-			Set(dialog, "button" + name, Button(system, dialog, "OnTapButton" + name));
-
-		var store = new GameObject("ScreenPurchase", typeof(UIPanel), typeof(ScreenPurchase));
-		store.transform.SetParent(shelf.transform, false);
-		var screen = store.GetComponent<ScreenPurchase>();
-		var panels = new PurchaseItemPanel[(int)BillingItemName.Max];
-		for (int i = 0; i < panels.Length; i++)
-		{
-			panels[i] = Child<PurchaseItemPanel>(store, ((BillingItemName)i).ToString());
-			Set(panels[i], "itemName", (BillingItemName)i);
-			Set(panels[i], "priceLabel", Child<UILabel>(panels[i].gameObject, "price"));
-			Set(panels[i], "purchasedSprite", Child<UISprite>(panels[i].gameObject, "purchased"));
-			Set(panels[i], "purchaseButton", Button(panels[i].gameObject, panels[i], "OnPressPanel"));
-		}
-		Set(screen, "purchasePanels", panels);
-		Set(screen, "ScrolGridPanel", Child<UIPanel>(store, "grid"));
-		var collider = new GameObject("tapCollider");
-		collider.transform.SetParent(store.transform, false);
-		Set(screen, "tapCollider", collider);
-		Button(store, screen, "OnTapBackButton");
-		Button(store, screen, "OnTapRestoreButton");
-
-		Set(new GameObject("DialogDataHolder").AddComponent<DialogDataHolder>(), "dialogPrefabs",
-			new[] { system, null, null, null, null, store });
+		Boot();
 	}
 
 	ScreenPurchase Open(Action<int> didPurchase)
@@ -107,15 +47,6 @@ public class PurchaseTests
 	static string Price(PurchaseItemPanel panel) { return panel.GetComponentInChildren<UILabel>().text; }
 
 	static bool ShowsPurchased(PurchaseItemPanel panel) { return panel.GetComponentInChildren<UISprite>(true).gameObject.activeSelf; }
-
-	static void Tap(Component owner, string handler)
-	{
-		owner.GetComponentsInChildren<UIButton>(true).First(b => b.onClick.Any(e => e.methodName == handler)).Press();
-	}
-
-	static SystemDialog Top() { return UnityEngine.Object.FindObjectsOfType<SystemDialog>().Single(d => d.IsCurrent); }
-
-	static string Message(SystemDialog dialog) { return dialog.GetComponentInChildren<UILabel>().text; }
 
 	static string Receipt() { return AppCore.SharedInstance.OptionalData.GetLocalReceipt(); }
 

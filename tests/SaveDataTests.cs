@@ -10,8 +10,7 @@ public class SaveDataTests
 
 	static SaveData Fresh()
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "h3-save-" + Guid.NewGuid().ToString("N"));
-		UnityEngine.StandIn.Reset(folder);
+		Scene.Fresh();
 		return new SaveData(ClientDefine.SaveDataDirPath);
 	}
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
-using ElbeRix.Unity.Nitro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Scene;
 
 // Jobs 5, 6, 7, 28: the logo, title and episode select screens and the screen controllers.
 public class ScreenTests
@@ -15,114 +13,21 @@ public class ScreenTests
 
 	void Fresh()
 	{
-		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h8-screen-" + Guid.NewGuid().ToString("N")));
-		StandIn.Scenes(Enum.GetNames(typeof(SceneName)).Where(n => n != "None").ToArray());
+		Scene.Fresh();
 		// The touch panel's 1024x768 fills the screen: a DS dot is 4 pixels.
 		StandIn.Screen(1024, 768);
 		StandIn.SceneLoaded += loaded.Add;
-		GKJ1Core.ForceUnPauseNitroMainLoop();
 		TouchInput.Initialize();
 		Localization.language = "English";
 		ScreenTitle.SkipOnceFadeIn = false;
 	}
 
-	static GameObject Child(GameObject parent, string name, params Type[] types)
-	{
-		var go = new GameObject(name, types);
-		if (parent != null) go.transform.SetParent(parent.transform);
-		return go;
-	}
-
-	// A serialized field, as the scene or prefab sets it.
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
-
-	static UIButton Button(GameObject parent, string name, MonoBehaviour target, string method)
-	{
-		var button = Child(parent, name, typeof(UIButton)).GetComponent<UIButton>();
-		button.onClick.Add(new EventDelegate(target, method));
-		return button;
-	}
-
-	static T Widget<T>(GameObject parent, string name) where T : Component
-	{
-		return Child(parent, name, typeof(T)).GetComponent<T>();
-	}
-
-	// The dialog prefabs the screens open: the system dialog (0) and the load dialog (2).
-	static void Dialogs(GameObject parent)
-	{
-		var prefabs = Child(parent, "Prefabs");
-		prefabs.SetActive(false);
-		var sys = Child(prefabs, "SystemDialog", typeof(UIPanel), typeof(SystemDialog));
-		var sd = sys.GetComponent<SystemDialog>();
-		Set(sd, "buttonOK", Button(sys, "OK", sd, "OnTapButtonOK"));
-		Set(sd, "buttonYes", Button(sys, "Yes", sd, "OnTapButtonYes"));
-		Set(sd, "buttonNo", Button(sys, "No", sd, "OnTapButtonNo"));
-		Set(sd, "message", Widget<UILabel>(sys, "Message"));
-		var load = Child(prefabs, "LoadDialog", typeof(UIPanel), typeof(LoadDialog));
-		var ld = load.GetComponent<LoadDialog>();
-		Button(load, "Yes", ld, "OnTapButtonYes");
-		Set(ld, "noButton", Button(load, "No", ld, "OnTapButtonNo"));
-		Set(ld, "fullScreenCover", Widget<UISprite>(load, "Cover"));
-		Set(ld, "suspendLoadText", Child(load, "SuspendText"));
-		Set(ld, "autoSaveLoadText", Child(load, "AutoSaveText"));
-		Set(ld, "saveDataEpisodeNameSprite", Widget<UISprite>(load, "Episode"));
-		Set(ld, "saveDataChapterNameSprite", Widget<UISprite>(load, "Chapter"));
-		Set(ld, "saveDataCharSprite", Widget<UISprite>(load, "Chara"));
-		Set(ld, "saveDataTimeText", Widget<UILabel>(load, "Time"));
-		Set(Child(parent, "DialogDataHolder", typeof(DialogDataHolder)).GetComponent<DialogDataHolder>(), "dialogPrefabs", new[] { sys, null, load });
-	}
-
-	static NitroBgDrawer Layer(GameObject parent, string name)
-	{
-		var layer = Child(parent, name, typeof(MeshRenderer), typeof(NitroBgDrawer));
-		layer.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
-		return layer.GetComponent<NitroBgDrawer>();
-	}
-
-	static NitroGraphic2D Screen2D(GameObject parent, string name)
-	{
-		var g2 = Child(parent, name, typeof(NitroGraphic2D)).GetComponent<NitroGraphic2D>();
-		g2.Camera = Widget<Camera>(g2.gameObject, "Camera");
-		g2.MasterFade = Widget<UITexture>(g2.gameObject, "MasterFade");
-		g2.ObjRoot = Child(g2.gameObject, "Obj");
-		for (int i = 0; i < 4; i++) g2.BG[i] = Layer(g2.gameObject, "BG" + i);
-		g2.BGExtra = Layer(g2.gameObject, "BGExtra");
-		return g2;
-	}
-
-	// The Boot scene's AppCore, run until the boot has loaded the Logo scene; the products given
-	// are marked bought.
+	// The boot up to the Logo scene, as the logo screen leaves it before any title or episode select shows.
 	void Boot(params int[] owned)
 	{
-		SceneManager.LoadScene((int)SceneName.Boot);
-		StandIn.Frame();
-		var go = new GameObject("AppCore");
-		Child(go, "Tutorial", typeof(Tutorial));
-		Child(go, "SEOnMemory");
-		Dialogs(go);
-		var g3 = Widget<NitroGraphic3D>(go, "3D");
-		g3.ModelRoot = Child(g3.gameObject, "Models").transform;
-		g3.PolyRootOrtho = Child(g3.gameObject, "Ortho").transform;
-		g3.PerspectivePlate = Widget<MeshRenderer>(g3.gameObject, "Plate");
-		var app = go.AddComponent<AppCore>();
-		app.NitroGraphic2D_A = Screen2D(go, "A");
-		app.NitroGraphic2D_B = Screen2D(go, "B");
-		app.NitroGraphic3D = g3;
-		RunUntil(() => loaded.Contains("Logo"));
+		Scene.Boot(owned);
 		loaded.Clear();
-		foreach (int i in owned) AppCore.SharedInstance.OptionalData.GetDataFromId(IAPProduct.IDList[i]).SetFlag(true);
-		// As the logo screen does before any title or episode select shows.
 		EpisodeSelect.SetSelectableEpisode();
-	}
-
-	static void RunUntil(Func<bool> done, int frames = 600)
-	{
-		for (int i = 0; i < frames && !done(); i++) StandIn.Frame();
-		Assert.True(done());
 	}
 
 	// A finger on the DS lower screen's dot (x, y) for one frame, then lifted.
@@ -133,11 +38,6 @@ public class ScreenTests
 		if (!lift) return;
 		StandIn.Touch(x * 4 + 2, 768 - (y * 4 + 2), false);
 		StandIn.Frame();
-	}
-
-	static void Press(Component dialog, string button)
-	{
-		dialog.transform.Find(button).GetComponent<UIButton>().Press();
 	}
 
 	// The save files that the boot then reads: a slot of the given scenario.
@@ -223,9 +123,9 @@ public class ScreenTests
 		Assert.Equal(!autoSave, image.activeSelf);
 		if (dialog != null)
 		{
-			Assert.True(Shown(dialog, "AutoSaveText"));
-			Assert.False(Shown(dialog, "SuspendText"));
-			Press(dialog, yes ? "Yes" : "No");
+			Assert.True(Shown(dialog, "autoSaveLoadText"));
+			Assert.False(Shown(dialog, "suspendLoadText"));
+			Scene.Tap(dialog, yes ? "OnTapButtonYes" : "OnTapButtonNo");
 			RunUntil(() => !Dialog.Exists);
 			StandIn.Frame();
 			Assert.Equal(!yes, image.activeSelf);
@@ -258,9 +158,9 @@ public class ScreenTests
 		title.transform.Find("ExistsSaveData/Resume").GetComponent<UIButton>().Press();
 		StandIn.Frame();
 		var dialog = UnityEngine.Object.FindObjectOfType<LoadDialog>();
-		Assert.True(Shown(dialog, "SuspendText"));
-		Assert.False(Shown(dialog, "AutoSaveText"));
-		Press(dialog, "Yes");
+		Assert.True(Shown(dialog, "suspendLoadText"));
+		Assert.False(Shown(dialog, "autoSaveLoadText"));
+		Scene.Tap(dialog, "OnTapButtonYes");
 		RunUntil(() => loaded.Contains("Game"));
 		Assert.Equal(2, SaveData.PlayData.GameFlag.ScenarioNum);
 	}
@@ -288,9 +188,9 @@ public class ScreenTests
 		StandIn.Back();
 		StandIn.Frame();
 		var quit = UnityEngine.Object.FindObjectOfType<SystemDialog>();
-		Assert.Equal(Localization.Get("SYS_DLG_QUIT_APP"), quit.GetComponentInChildren<UILabel>().text);
+		Assert.Equal(Localization.Get("SYS_DLG_QUIT_APP"), Message(quit));
 		Assert.False(StandIn.QuitRequested);
-		Press(quit, "Yes");
+		Scene.Tap(quit, "OnTapButtonYes");
 		Assert.True(StandIn.QuitRequested);
 	}
 

@@ -1,24 +1,15 @@
 // Job 24, the SE half: AppCore.PlaySE and the game's sound object over a booted AppCore.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class SoundTests
 {
 	static GKJ1.Sound Boot()
 	{
-		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h7sound", Guid.NewGuid().ToString("N")));
-		StandIn.Scenes(Enum.GetNames(typeof(SceneName)).Where(n => n != "None").ToArray());
-		GKJ1Core.ForceUnPauseNitroMainLoop();
-		var core = new GameObject("AppCore");
-		new GameObject("Tutorial", typeof(Tutorial)).transform.SetParent(core.transform, false);
-		new GameObject("SEOnMemory");
-		core.AddComponent<AppCore>();
-		for (int i = 0; i < 600 && SceneManager.GetActiveScene().name != "Logo"; i++) StandIn.Frame();
-		Assert.True(AppCore.IsReady);
+		Scene.Fresh();
+		Scene.Boot();
 		return AppCore.gkj1._Gkj1Sound;
 	}
 

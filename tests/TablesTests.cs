@@ -1,20 +1,15 @@
 #define _MC_ENABLE_CONSOLE_LOG_
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ElbeRix.Unity;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 // Jobs 25 (asset tables), 29 (utilities) and 34 (object work unions).
 public class TablesTests
 {
-	static void Fresh()
-	{
-		StandIn.Reset(Path.Combine(Path.GetTempPath(), "h3-tables-" + Guid.NewGuid().ToString("N")));
-	}
-
 	[Fact]
 	public void AssetTables_NamesByIndex()
 	{
