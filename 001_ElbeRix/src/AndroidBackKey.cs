@@ -1,3 +1,4 @@
+using ElbeRix.Unity;
 using UnityEngine;
 
 /// <summary>
@@ -12,19 +13,7 @@ public class AndroidBackKey : MonoBehaviour
 	//シーン上に存在しない場合作る
 	private static AndroidBackKey SharedInstance
 	{
-		get
-		{
-			if (instance == null)
-			{
-				instance = (AndroidBackKey)Object.FindObjectOfType(typeof(AndroidBackKey));
-				if (instance == null)
-				{
-					instance = new GameObject("AndroidBackKey").AddComponent<AndroidBackKey>();
-				}
-				DontDestroyOnLoad(instance.gameObject);
-			}
-			return instance;
-		}
+		get { return MCService.Get(ref instance); }
 	}
 
 	/// <summary>

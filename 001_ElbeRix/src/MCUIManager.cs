@@ -1,3 +1,4 @@
+using ElbeRix.Unity;
 using System.Collections;
 using UnityEngine;
 
@@ -14,19 +15,7 @@ public class MCUIManager : MonoBehaviour
 	//シーン上に存在しない場合作る
 	public static MCUIManager SharedInstance
 	{
-		get
-		{
-			if (instance == null)
-			{
-				instance = (MCUIManager)Object.FindObjectOfType(typeof(MCUIManager));
-				if (instance == null)
-				{
-					instance = new GameObject("MCUIManager").AddComponent<MCUIManager>();
-				}
-				DontDestroyOnLoad(instance.gameObject);
-			}
-			return instance;
-		}
+		get { return MCService.Get(ref instance); }
 	}
 
 	/// <summary>

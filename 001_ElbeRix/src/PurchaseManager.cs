@@ -1,3 +1,4 @@
+using ElbeRix.Unity;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
@@ -19,18 +20,10 @@ public class PurchaseManager : MonoBehaviour
 	Action didPurchaseFail;
 	Action didRestoreFail;
 
+	//シーン上に存在しない場合作る
 	public static PurchaseManager SharedInstance
 	{
-		get
-		{
-			if (instance == null)
-			{
-				GameObject obj = new GameObject("PurchaseManager");
-				instance = obj.AddComponent<PurchaseManager>();
-				DontDestroyOnLoad(obj);
-			}
-			return instance;
-		}
+		get { return MCService.Get(ref instance); }
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using ElbeRix.Unity;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -13,15 +14,7 @@ public class ScreenNavigator : MonoBehaviour
 	//シーン上に存在しない場合作る
 	public static ScreenNavigator SharedInstance
 	{
-		get
-		{
-			if (instance == null)
-			{
-				instance = new GameObject("ScreenNavigator").AddComponent<ScreenNavigator>();
-				DontDestroyOnLoad(instance.gameObject);
-			}
-			return instance;
-		}
+		get { return MCService.Get(ref instance); }
 	}
 
 	public void GoToSceneLogo(Action callback)

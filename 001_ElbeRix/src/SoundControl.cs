@@ -1,3 +1,4 @@
+using ElbeRix.Unity;
 using UnityEngine;
 
 /// <summary>
@@ -10,18 +11,10 @@ public class SoundControl : MonoBehaviour
 	AudioSource bgmSource;
 	AudioSource seSource;
 
+	//シーン上に存在しない場合作る
 	public static SoundControl SharedInstance
 	{
-		get
-		{
-			if (instance == null)
-			{
-				GameObject obj = new GameObject("SoundControl");
-				instance = obj.AddComponent<SoundControl>();
-				DontDestroyOnLoad(obj);
-			}
-			return instance;
-		}
+		get { return MCService.Get(ref instance); }
 	}
 
 	void Awake()

@@ -1,3 +1,4 @@
+using ElbeRix.Unity;
 using System;
 using UnityEngine;
 
@@ -26,19 +27,7 @@ namespace Unity.Widget
 		//シーン上に存在しない場合作る
 		private static StepFade SharedInstance
 		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = (StepFade)UnityEngine.Object.FindObjectOfType(typeof(StepFade));
-					if (instance == null)
-					{
-						instance = new GameObject("StepFade").AddComponent<StepFade>();
-					}
-					DontDestroyOnLoad(instance.gameObject);
-				}
-				return instance;
-			}
+			get { return MCService.Get(ref instance); }
 		}
 
 		/// <summary>
