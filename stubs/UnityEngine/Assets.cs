@@ -128,18 +128,21 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
+		bool paused;
 
 		// What is played is recorded for the host.
 		public void Play()
 		{
 			if (clip == null) return;
 			isPlaying = true;
+			paused = false;
 			StandIn.SoundsPlayed.Add(clip.name);
 		}
 
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
+		// Only a paused source plays on; a stopped one stays stopped.
+		public void Pause() { if (isPlaying) { paused = true; isPlaying = false; } }
+		public void UnPause() { isPlaying = paused; paused = false; }
+		public void Stop() { isPlaying = false; paused = false; }
 	}
 
 	public sealed partial class Animation : Behaviour
