@@ -24,16 +24,9 @@ public class AndroidBackKey : MonoBehaviour
 		get { return SharedInstance.blockTime <= 0 && Input.GetKeyDown(KeyCode.Escape); }
 	}
 
-	/// <summary>
-	/// A shorter block never cuts a longer one short.
-	/// </summary>
 	public static void Block(float seconds)
 	{
-		var self = SharedInstance;
-		if (self.blockTime < seconds)
-		{
-			self.blockTime = seconds;
-		}
+		SharedInstance.blockTime = seconds;
 	}
 
 	public static void Unblock()

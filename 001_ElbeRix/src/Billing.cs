@@ -515,22 +515,16 @@ public class IabPurchase
 
 
 /// <summary>
-/// One product's details as the store lists them. Missing keys leave null strings.
+/// One product's details as the store lists them.
 /// </summary>
 public class IabSkuDetail
 {
 	public IabSkuDetail(Dictionary<string, object> row)
 	{
-		if(row.ContainsKey("productId")) {
-			ProductId = row["productId"].ToString();
-		}
-		if(row.ContainsKey("price")) {
-			//通貨記号付きの表示用価格（たとえば、¥120）
-			Price = row["price"].ToString();
-		}
-		if(row.ContainsKey("price_currency_code")) {
-			PriceCurrencyCode = row["price_currency_code"].ToString();
-		}
+		ProductId = row["productId"].ToString();
+		//通貨記号付きの表示用価格（たとえば、¥120）
+		Price = row["price"].ToString();
+		PriceCurrencyCode = row["price_currency_code"].ToString();
 	}
 
 	public string ProductId{ get; private set; }

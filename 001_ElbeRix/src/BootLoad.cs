@@ -46,11 +46,7 @@ public class BootLoad : MonoBehaviour
 		// 課金フラグ: the products whose purchase the local receipt holds, one line each
 		foreach (string json in app.OptionalData.GetLocalReceipt().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
 		{
-			string id = new IabPurchase(json, null).ProductId;
-			if (Array.IndexOf(IAPProduct.IDList, id) >= 0)
-			{
-				app.OptionalData.GetDataFromId(id).SetFlag(true);
-			}
+			app.OptionalData.GetDataFromId(new IabPurchase(json, null).ProductId).SetFlag(true);
 		}
 
 		done(false);

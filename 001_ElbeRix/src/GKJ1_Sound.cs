@@ -7,11 +7,11 @@ public partial class GKJ1
 	public Sound _Gkj1Sound = new Sound();
 
 	/// <summary>
-	/// The BGM cue playing, 0 (muon) for none.
+	/// The BGM cue playing: 0 (muon), as no line here plays a BGM.
 	/// </summary>
 	public int BgmCtrlGet()
 	{
-		return _Gkj1Sound.BgmNo;
+		return 0;
 	}
 
 	/// <summary>
@@ -32,7 +32,6 @@ public partial class GKJ1
 
 	public class Sound
 	{
-		public int BgmNo { get; private set; }
 		public int SeNo { get; private set; }
 
 		/// <summary>
@@ -68,7 +67,6 @@ public partial class GKJ1
 
 		public void BgmStop()
 		{
-			BgmNo = 0;
 			SoundControl.SharedInstance.StopBGM();
 		}
 	}

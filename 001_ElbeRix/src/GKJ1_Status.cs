@@ -29,20 +29,16 @@ public partial class GKJ1
 	}
 
 	/// <summary>
-	/// The touch buttons' live status.
+	/// The touch buttons' status. BUTTON_DATA holds no field, so there is no status to keep.
 	/// </summary>
 	public class TouchButton
 	{
-		private BUTTON_DATA status = new BUTTON_DATA();
-
 		public void ButtonClearAll()
 		{
-			status = new BUTTON_DATA();
 		}
 
 		public void BackupButtonStatus(BUTTON_DATA dst)
 		{
-			dst.CopyFrom(status);
 		}
 	}
 

@@ -23,7 +23,6 @@ public class MCUIManager : MonoBehaviour
 	/// </summary>
 	public bool LockInput
 	{
-		get { return TouchInput.IsLock; }
 		set { TouchInput.IsLock = value; }
 	}
 

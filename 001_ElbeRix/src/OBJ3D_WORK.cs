@@ -10,19 +10,16 @@ public class OBJ3D_WORK
 
 	public Vector3 pos
 	{
-		get { return mesh.transform.localPosition; }
 		set { mesh.transform.localPosition = value; }
 	}
 
 	public Vector3 scale
 	{
-		get { return mesh.transform.localScale; }
 		set { mesh.transform.localScale = value; }
 	}
 
 	public Vector3 angle
 	{
-		get { return mesh.transform.localEulerAngles; }
 		set { mesh.transform.localEulerAngles = value; }
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the MiniJSON plug-in (MiniJSON.Json): JSON text to and from plain objects,
 // handed on to System.Text.Json. Objects are Dictionary<string, object>, arrays List<object>,
 // integers long, other numbers double.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -57,7 +56,7 @@ namespace MiniJSON
 			}
 		}
 
-		/// <summary>Writes dictionaries, lists, strings, numbers, bools and null as JSON text.</summary>
+		/// <summary>Writes what Deserialize gives (dictionaries, lists, strings, long, double, bools, null) as JSON text.</summary>
 		public static string Serialize(object obj)
 		{
 			using (var stream = new MemoryStream())
@@ -77,7 +76,6 @@ namespace MiniJSON
 			{
 				case null: w.WriteNullValue(); break;
 				case string s: w.WriteStringValue(s); break;
-				case char c: w.WriteStringValue(c.ToString()); break;
 				case bool b: w.WriteBooleanValue(b); break;
 				case IDictionary dict:
 					w.WriteStartObject();
@@ -93,13 +91,8 @@ namespace MiniJSON
 					foreach (var item in list) Write(w, item);
 					w.WriteEndArray();
 					break;
-				case ulong ul: w.WriteNumberValue(ul); break;
-				case sbyte or byte or short or ushort or int or uint or long:
-					w.WriteNumberValue(Convert.ToInt64(obj)); break;
-				case float f: w.WriteNumberValue(f); break;
+				case long l: w.WriteNumberValue(l); break;
 				case double d: w.WriteNumberValue(d); break;
-				case decimal m: w.WriteNumberValue(m); break;
-				default: w.WriteStringValue(obj.ToString()); break;
 			}
 		}
 	}

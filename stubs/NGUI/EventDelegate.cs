@@ -17,22 +17,14 @@ public class EventDelegate
 		this.methodName = methodName;
 	}
 
-	/// <summary>Calls the target's parameterless method of that name, if the target still exists.</summary>
-	public void Execute()
-	{
-		if (target == null || string.IsNullOrEmpty(methodName)) return;
-		var method = target.GetType().GetMethod(methodName,
-			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-		method.Invoke(target, null);
-	}
-
+	/// <summary>Calls each target's parameterless method of that name, if the target still exists.</summary>
 	public static void Execute(List<EventDelegate> list)
 	{
-		if (list == null) return;
-		// A copy, so a handler that changes the list does not break the loop.
-		foreach (var del in list.ToArray())
+		foreach (EventDelegate del in list)
 		{
-			if (del != null) del.Execute();
+			if (del.target == null) continue;
+			del.target.GetType().GetMethod(del.methodName,
+				BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(del.target, null);
 		}
 	}
 }

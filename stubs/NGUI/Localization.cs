@@ -4,7 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
+using System.Linq;
 using UnityEngine;
 
 public static class Localization
@@ -20,8 +20,7 @@ public static class Localization
 		get
 		{
 			LoadDefault();
-			if (current == null && languages != null && languages.Length > 0) return languages[0];
-			return current;
+			return current ?? languages[0];
 		}
 		set { current = value; }
 	}
@@ -32,11 +31,11 @@ public static class Localization
 		string lang = language;
 		Dictionary<string, string> over;
 		string text;
-		if (lang != null && overrides.TryGetValue(lang, out over) && over.TryGetValue(key, out text)) return text;
+		if (overrides.TryGetValue(lang, out over) && over.TryGetValue(key, out text)) return text;
 
 		string[] row;
-		int column = languages == null ? -1 : Array.IndexOf(languages, lang);
-		if (column >= 0 && table.TryGetValue(key, out row) && column < row.Length) return row[column];
+		int column = Array.IndexOf(languages, lang);
+		if (column >= 0 && table.TryGetValue(key, out row)) return row[column];
 		return key;
 	}
 
@@ -48,73 +47,21 @@ public static class Localization
 			overrides.Remove(language);
 			return;
 		}
-		var texts = new Dictionary<string, string>();
-		List<string[]> rows = ReadCsv(File.ReadAllText(path));
-		for (int i = 1; i < rows.Count; i++)
-		{
-			if (rows[i].Length > 1) texts[rows[i][0]] = rows[i][1];
-		}
-		overrides[language] = texts;
+		overrides[language] = ReadCsv(File.ReadAllText(path)).Skip(1).ToDictionary(row => row[0], row => row[1]);
 	}
 
 	static void LoadDefault()
 	{
 		if (table != null) return;
-		var asset = Resources.Load<TextAsset>("Localization");
-		if (asset == null) return;
-
-		List<string[]> rows = ReadCsv(asset.text);
-		languages = new string[0];
-		table = new Dictionary<string, string[]>();
-		if (rows.Count == 0) return;
-
-		languages = new string[rows[0].Length - 1];
-		Array.Copy(rows[0], 1, languages, 0, languages.Length);
-		for (int i = 1; i < rows.Count; i++)
-		{
-			string[] row = rows[i];
-			var texts = new string[row.Length - 1];
-			Array.Copy(row, 1, texts, 0, texts.Length);
-			table[row[0]] = texts;
-		}
+		List<string[]> rows = ReadCsv(Resources.Load<TextAsset>("Localization").text);
+		languages = rows[0].Skip(1).ToArray();
+		table = rows.Skip(1).ToDictionary(row => row[0], row => row.Skip(1).ToArray());
 	}
 
-	// Comma-separated rows; a field in double quotes may hold commas, line breaks and "" for a
-	// quote. A literal \n in a text is a line break.
+	// One row a line, fields split at commas (the texts hold none). A literal \n in a text is a
+	// line break.
 	static List<string[]> ReadCsv(string text)
 	{
-		var rows = new List<string[]>();
-		var fields = new List<string>();
-		var field = new StringBuilder();
-		bool quoted = false;
-		text = text.TrimStart('\uFEFF');
-
-		for (int i = 0; i <= text.Length; i++)
-		{
-			char c = i < text.Length ? text[i] : '\n';
-			if (quoted)
-			{
-				if (c != '"') field.Append(c);
-				else if (i + 1 < text.Length && text[i + 1] == '"') { field.Append('"'); i++; }
-				else quoted = false;
-			}
-			else if (c == '"') quoted = true;
-			else if (c == ',')
-			{
-				fields.Add(field.ToString().Replace("\\n", "\n"));
-				field.Clear();
-			}
-			else if (c == '\r' || c == '\n')
-			{
-				if (c == '\r' && i + 1 < text.Length && text[i + 1] == '\n') i++;
-				fields.Add(field.ToString().Replace("\\n", "\n"));
-				field.Clear();
-				// Blank lines hold no row.
-				if (fields.Count > 1 || fields[0].Length > 0) rows.Add(fields.ToArray());
-				fields.Clear();
-			}
-			else field.Append(c);
-		}
-		return rows;
+		return text.Split('\n').Where(line => line.Length > 0).Select(line => line.Replace("\\n", "\n").Split(',')).ToList();
 	}
 }

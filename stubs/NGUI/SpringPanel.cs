@@ -4,11 +4,11 @@ using UnityEngine;
 public class SpringPanel : MonoBehaviour
 {
 	public Vector3 target;
-	public float strength = 10f;
+	const float Strength = 10f;
 
 	void Update()
 	{
-		transform.localPosition = Vector3.Lerp(transform.localPosition, target, Mathf.Clamp01(strength * Time.deltaTime));
+		transform.localPosition = Vector3.Lerp(transform.localPosition, target, Strength * Time.deltaTime);
 		if ((transform.localPosition - target).sqrMagnitude < 0.0001f) MoveImmediatelyDestPos();
 	}
 

@@ -13,8 +13,6 @@ public class UICenterOnChild : MonoBehaviour
 	public void Recenter()
 	{
 		Transform view = ScrollView();
-		if (view == null) return;
-
 		Transform nearest = null;
 		float best = float.MaxValue;
 		for (int i = 0; i < transform.childCount; i++)
@@ -34,28 +32,23 @@ public class UICenterOnChild : MonoBehaviour
 	public void CenterOn(Transform target)
 	{
 		Transform view = ScrollView();
-		if (view != null && target != null)
-		{
-			SpringPanel spring = view.GetComponent<SpringPanel>();
-			if (spring == null) spring = view.gameObject.AddComponent<SpringPanel>();
-			spring.target = view.localPosition - FromCentre(view, target);
-			spring.enabled = true;
-		}
-		if (onCenter != null) onCenter(target != null ? target.gameObject : null);
+		SpringPanel spring = view.GetComponent<SpringPanel>();
+		if (spring == null) spring = view.gameObject.AddComponent<SpringPanel>();
+		spring.target = view.localPosition - FromCentre(view, target);
+		spring.enabled = true;
+		if (onCenter != null) onCenter(target.gameObject);
 	}
 
 	// Where the child sits in the scroll view's parent space.
 	static Vector3 FromCentre(Transform view, Transform child)
 	{
-		return view.parent != null ? view.parent.InverseTransformPoint(child.position) : child.position;
+		return view.parent.InverseTransformPoint(child.position);
 	}
 
 	Transform ScrollView()
 	{
-		for (Transform t = transform; t != null; t = t.parent)
-		{
-			if (t.GetComponent<UIScrollView>() != null) return t;
-		}
-		return null;
+		Transform t = transform;
+		while (t.GetComponent<UIScrollView>() == null) t = t.parent;
+		return t;
 	}
 }

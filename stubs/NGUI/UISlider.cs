@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UISlider: keeps its 0..1 value; setting the value runs onChange.
+// Stand-in for NGUI's UISlider: keeps its value (0..1 as the callers give it); setting it runs onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,7 +13,7 @@ public class UISlider : MonoBehaviour
 		get { return current; }
 		set
 		{
-			current = Mathf.Clamp01(value);
+			current = value;
 			EventDelegate.Execute(onChange);
 		}
 	}

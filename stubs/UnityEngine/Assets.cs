@@ -4,39 +4,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
 	public partial class TextAsset : Object
 	{
-		readonly byte[] m_bytes;
+		internal TextAsset(string text) { this.text = text; }
 
-		public TextAsset() : this("") { }
-
-		public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text); }
-
-		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
-
-		public string text
-		{
-			get
-			{
-				int skip = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
-				return Encoding.UTF8.GetString(m_bytes, skip, m_bytes.Length - skip);
-			}
-		}
-
-		public byte[] bytes { get { return (byte[])m_bytes.Clone(); } }
-
-		public override string ToString() { return text; }
+		public string text { get; }
 	}
 
 	public sealed partial class AudioClip : Object { }
 
 	public static partial class Resources
 	{
-		static readonly string[] s_textExtensions = { ".txt", ".bytes", ".json", ".csv", ".xml", ".html", ".htm", ".yaml" };
+		static readonly string[] s_textExtensions = { ".txt", ".bytes" };
 
 		static Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
@@ -69,12 +51,12 @@ namespace UnityEngine
 		{
 			string file = Find(path);
 			if (file != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
-				return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
-			if (systemTypeInstance == typeof(Sprite) || systemTypeInstance == typeof(Material) || systemTypeInstance == typeof(Texture)
-				|| systemTypeInstance == typeof(Texture2D) || systemTypeInstance == typeof(AudioClip) || systemTypeInstance == typeof(Shader))
+				return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+			if (systemTypeInstance == typeof(Sprite) || systemTypeInstance == typeof(Material)
+				|| systemTypeInstance == typeof(Texture2D) || systemTypeInstance == typeof(AudioClip))
 			{
 				var art = systemTypeInstance == typeof(Material) ? new Material((Shader)null)
-					: systemTypeInstance == typeof(Texture) || systemTypeInstance == typeof(Texture2D) ? new Texture2D(4, 4)
+					: systemTypeInstance == typeof(Texture2D) ? new Texture2D(4, 4)
 					: (Object)Activator.CreateInstance(systemTypeInstance, true);
 				art.name = Path.GetFileName(path);
 				return art;
@@ -85,13 +67,7 @@ namespace UnityEngine
 		// A text asset at Resources/<path> with one of the text extensions.
 		static string Find(string path)
 		{
-			string dir = Path.GetDirectoryName(Path.Combine(Root, path));
-			string stem = Path.GetFileName(path);
-			if (!Directory.Exists(dir)) return null;
-			return Directory.GetFiles(dir)
-				.Where(f => Path.GetFileNameWithoutExtension(f) == stem && s_textExtensions.Contains(Path.GetExtension(f).ToLowerInvariant()))
-				.OrderBy(f => f, StringComparer.Ordinal)
-				.FirstOrDefault();
+			return s_textExtensions.Select(ext => Path.Combine(Root, path + ext)).FirstOrDefault(File.Exists);
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()
@@ -104,16 +80,13 @@ namespace UnityEngine
 
 	public partial class AssetBundle : Object
 	{
-		readonly string m_path;
-
-		AssetBundle(string path) { m_path = path; }
+		AssetBundle() { }
 
 		// A bundle is a file under StreamingAssets; the stand-in keeps no content in it, so its
 		// assets come back as blank placeholders named by their path.
 		public static AssetBundle LoadFromFile(string path)
 		{
-			if (!File.Exists(path)) return null;
-			return new AssetBundle(path) { name = Path.GetFileName(path) };
+			return File.Exists(path) ? new AssetBundle() : null;
 		}
 
 		public T LoadAsset<T>(string name) where T : Object
@@ -145,9 +118,5 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; paused = false; }
 	}
 
-	public sealed partial class Animation : Behaviour
-	{
-		public bool isPlaying { get; private set; }
-		public bool Play() { isPlaying = true; return true; }
-	}
+	public sealed partial class Animation : Behaviour { }
 }

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -12,16 +11,9 @@ namespace UnityEngine
 {
 	internal static class Cloner
 	{
-		const int MaxDepth = 10;
-
 		// Under a parent the copy keeps the original's local placement, as the engine does by default.
-		internal static Object Clone(Object original, Transform parent)
+		internal static GameObject Clone(GameObject srcRoot, Transform parent)
 		{
-			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcRoot = original as GameObject;
-			if (srcRoot == null && original is Component) srcRoot = ((Component)original).gameObject;
-			if (srcRoot == null) return CloneAsset(original);
-
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var copies = new List<KeyValuePair<GameObject, GameObject>>();
 			GameObject dstRoot = CopyTree(srcRoot, map, copies);
@@ -44,17 +36,7 @@ namespace UnityEngine
 				if (!pair.Value.activeInHierarchy) continue;
 				foreach (Component c in pair.Value.m_components.ToArray()) World.Activate(c);
 			}
-			return (Object)map[original];
-		}
-
-		static Object CloneAsset(Object original)
-		{
-			Object copy;
-			if (original is Material) copy = new Material((Material)original);
-			else if (original is Mesh) copy = ((Mesh)original).Copy();
-			else copy = original.ShallowCopy();
-			copy.name = original.name + "(Clone)";
-			return copy;
+			return dstRoot;
 		}
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<KeyValuePair<GameObject, GameObject>> copies)
@@ -101,11 +83,11 @@ namespace UnityEngine
 					if (engine)
 					{
 						object v = f.GetValue(src);
-						f.SetValue(dst, IsSerializable(f.FieldType) ? CopyValue(v, f.FieldType, map, 0) : v);
+						f.SetValue(dst, IsSerializable(f.FieldType) ? CopyValue(v, map) : v);
 					}
 					else if (IsSerializedField(f))
 					{
-						f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, 0));
+						f.SetValue(dst, CopyValue(f.GetValue(src), map));
 					}
 				}
 			}
@@ -129,16 +111,9 @@ namespace UnityEngine
 			return t.IsDefined(typeof(SerializableAttribute), false);
 		}
 
-		static object CopyValue(object v, Type declared, Dictionary<object, object> map, int depth)
+		static object CopyValue(object v, Dictionary<object, object> map)
 		{
-			if (v == null)
-			{
-				// The serializer never leaves a plain serializable class null.
-				if (depth < MaxDepth && declared.IsClass && declared.IsDefined(typeof(SerializableAttribute), false)
-					&& !typeof(Object).IsAssignableFrom(declared) && declared.GetConstructor(Type.EmptyTypes) != null)
-					return CopyPlain(Activator.CreateInstance(declared), map, depth);
-				return null;
-			}
+			if (v == null) return null;
 			object mapped;
 			if (v is Object) return map.TryGetValue(v, out mapped) ? mapped : v;
 			Type t = v.GetType();
@@ -148,29 +123,20 @@ namespace UnityEngine
 				var src = (Array)v;
 				Type et = t.GetElementType();
 				Array arr = Array.CreateInstance(et, src.Length);
-				for (int i = 0; i < src.Length; i++) arr.SetValue(CopyValue(src.GetValue(i), et, map, depth + 1), i);
+				for (int i = 0; i < src.Length; i++) arr.SetValue(CopyValue(src.GetValue(i), map), i);
 				return arr;
 			}
 			if (v is IList && t.IsGenericType)
 			{
-				Type et = t.GetGenericArguments()[0];
 				var list = (IList)Activator.CreateInstance(t);
-				foreach (object item in (IList)v) list.Add(CopyValue(item, et, map, depth + 1));
+				foreach (object item in (IList)v) list.Add(CopyValue(item, map));
 				return list;
 			}
-			if (depth >= MaxDepth) return null;
-			return CopyPlain(v, map, depth);
-		}
-
-		// A [Serializable] class or struct: a new instance with its serialized fields copied.
-		static object CopyPlain(object v, Dictionary<object, object> map, int depth)
-		{
-			Type t = v.GetType();
-			object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-				? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
-			for (Type bt = t; bt != null && bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
+			// A [Serializable] class or struct: a new instance with its serialized fields copied.
+			object copy = RuntimeHelpers.GetUninitializedObject(t);
+			for (Type bt = t; bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
 				foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (IsSerializedField(f)) f.SetValue(copy, CopyValue(f.GetValue(v), f.FieldType, map, depth + 1));
+					if (IsSerializedField(f)) f.SetValue(copy, CopyValue(f.GetValue(v), map));
 			return copy;
 		}
 	}

@@ -52,7 +52,7 @@ namespace UnityEngine
 		{
 			if (!gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				Debug.LogError("No coroutine starts on the inactive object '" + name + "'.");
 				return null;
 			}
 			return Scheduler.Start(this, routine);

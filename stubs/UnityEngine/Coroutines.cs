@@ -7,30 +7,23 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
-		internal float m_Seconds;
-		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+		internal float m_seconds;
+		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
 
-	public abstract class CustomYieldInstruction : IEnumerator
+	// Runs as a nested routine that yields each frame while the predicate holds.
+	public sealed class WaitWhile : IEnumerator
 	{
-		public abstract bool keepWaiting { get; }
+		readonly Func<bool> m_predicate;
+		public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
 		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
+		public bool MoveNext() { return m_predicate(); }
+		public void Reset() { }
 	}
 
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return m_Predicate(); } }
-	}
-
-	public partial class AsyncOperation : YieldInstruction
+	public partial class AsyncOperation
 	{
 		bool m_done;
 		public bool isDone { get { return m_done; } }
@@ -38,7 +31,7 @@ namespace UnityEngine
 		internal void Finish() { m_done = true; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour m_owner;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
@@ -57,7 +50,7 @@ namespace UnityEngine
 		{
 			if (m_waitFor is Coroutine) return ((Coroutine)m_waitFor).m_done;
 			if (m_waitFor is AsyncOperation) return ((AsyncOperation)m_waitFor).isDone;
-			return Time.frameCount >= m_resumeFrame && Time.s_time + 1e-6 >= m_resumeTime;
+			return Time.s_frameCount >= m_resumeFrame && Time.s_time + 1e-6 >= m_resumeTime;
 		}
 
 		internal void Step()
@@ -88,14 +81,6 @@ namespace UnityEngine
 					continue;
 				}
 				object y = top.Current;
-				if (y is CustomYieldInstruction)
-				{
-					// Checked each frame; the routine goes on once it stops waiting.
-					if (!((CustomYieldInstruction)y).keepWaiting) continue;
-					m_stack.Push((IEnumerator)y);
-					m_resumeFrame = Time.frameCount + 1;
-					return;
-				}
 				if (y is IEnumerator) { m_stack.Push((IEnumerator)y); continue; }
 				if (y is Coroutine || y is AsyncOperation)
 				{
@@ -103,8 +88,8 @@ namespace UnityEngine
 					if (Ready()) continue;
 					return;
 				}
-				if (y is WaitForSeconds) m_resumeTime = Time.s_time + ((WaitForSeconds)y).m_Seconds;
-				m_resumeFrame = Time.frameCount + 1;
+				if (y is WaitForSeconds) m_resumeTime = Time.s_time + ((WaitForSeconds)y).m_seconds;
+				m_resumeFrame = Time.s_frameCount + 1;
 				return;
 			}
 		}

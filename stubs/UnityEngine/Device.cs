@@ -6,11 +6,11 @@ namespace UnityEngine
 {
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public enum ScreenOrientation { AutoRotation = 5 }
 
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Resolution
 	{
@@ -27,9 +27,6 @@ namespace UnityEngine
 		{
 			get { return 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60); }
 		}
-
-		public static float time { get { return (float)s_time; } }
-		public static int frameCount { get { return s_frameCount; } }
 	}
 
 	public static partial class Application
@@ -44,7 +41,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 		public static string persistentDataPath { get { return s_persistentDataPath; } }
 		public static string temporaryCachePath { get { return s_temporaryCachePath; } }
-		internal static string s_streamingAssetsPath = System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+		internal static string s_streamingAssetsPath = "";
 		public static string streamingAssetsPath { get { return s_streamingAssetsPath; } }
 		public static bool isPlaying { get { return true; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
@@ -68,8 +65,8 @@ namespace UnityEngine
 		public static int width { get { return s_width; } }
 		public static int height { get { return s_height; } }
 		public static Resolution currentResolution { get { return new Resolution { width = s_width, height = s_height }; } }
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static bool autorotateToLandscapeRight { get; set; } = true;
+		public static ScreenOrientation orientation { get; set; }
+		public static bool autorotateToLandscapeRight { get; set; }
 	}
 
 	public static partial class SystemInfo
@@ -88,7 +85,7 @@ namespace UnityEngine
 		internal static Vector2 s_position;
 		internal static bool s_down, s_back;
 
-		public static bool multiTouchEnabled { get; set; } = true;
+		public static bool multiTouchEnabled { get; set; }
 		public static Vector3 mousePosition { get { return new Vector3(s_position.x, s_position.y, 0f); } }
 
 		// The first touch acts as mouse button 0, as on the device.
@@ -100,7 +97,6 @@ namespace UnityEngine
 		{
 			s_position = Vector2.zero;
 			s_down = s_back = false;
-			multiTouchEnabled = true;
 		}
 	}
 
@@ -129,13 +125,9 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-	public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+	public enum ShadowCastingMode { Off = 0 }
 
-	public enum BlendMode
-	{
-		Zero = 0, One = 1, DstColor = 2, SrcColor = 3, OneMinusDstColor = 4, SrcAlpha = 5,
-		OneMinusSrcColor = 6, DstAlpha = 7, OneMinusDstAlpha = 8, SrcAlphaSaturate = 9, OneMinusSrcAlpha = 10
-	}
+	public enum BlendMode { One = 1, OneMinusSrcAlpha = 10 }
 
 	// The player's own splash: the stand-in has none, so it is finished from the start.
 	public static partial class SplashScreen

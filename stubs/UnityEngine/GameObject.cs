@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -42,8 +41,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_transform; } }
 
-		public GameObject gameObject { get { return this; } }
-
 		public string tag { get; set; } = "Untagged";
 
 		public bool activeSelf { get { return m_activeSelf; } }
@@ -74,10 +71,7 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
-			}
+				if (GetComponent(req.m_type) == null) AddComponent(req.m_type);
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			AttachComponent(c);
 			if (activeInHierarchy) World.Activate(c);
@@ -138,23 +132,10 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		// Only active objects are found; "a/b" walks down from the root object "a".
+		// Only active objects are found.
 		public static GameObject Find(string name)
 		{
-			string[] parts = name.TrimStart('/').Split('/');
-			foreach (GameObject go in World.Objects)
-			{
-				if (!go.activeInHierarchy || go.name != parts[0]) continue;
-				if (parts.Length == 1)
-				{
-					if (!name.StartsWith("/") || go.transform.parent == null) return go;
-					continue;
-				}
-				if (go.transform.parent != null) continue;
-				Transform t = go.transform.Find(string.Join("/", parts.Skip(1)));
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
-			return null;
+			return World.Objects.FirstOrDefault(go => go.activeInHierarchy && go.name == name);
 		}
 
 		// Calls the method on every script of an active object; none there is an error, as in the engine.
@@ -170,7 +151,7 @@ namespace UnityEngine
 				}
 			}
 			if (!received)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("No script on '" + name + "' takes the message " + methodName + ".");
 		}
 	}
 }

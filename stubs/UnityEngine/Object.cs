@@ -25,13 +25,6 @@ namespace UnityEngine
 
 		public int GetInstanceID() { return m_id; }
 
-		internal Object ShallowCopy()
-		{
-			var copy = (Object)MemberwiseClone();
-			copy.m_id = --s_nextId;
-			return copy;
-		}
-
 		internal static bool IsNull(Object o) { return (object)o == null || o.m_destroyed; }
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -53,8 +46,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return m_id; }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
 		// Destroyed at the end of the frame, as the engine does.
 		public static void Destroy(Object obj)
 		{
@@ -62,32 +53,21 @@ namespace UnityEngine
 			World.QueueDestroy(obj);
 		}
 
+		// The project passes GameObjects. Only a root's mark counts: a child goes with its root.
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject;
-			if (go == null && target is Component) go = ((Component)target).gameObject;
-			if (go == null) return;
-			if (go.transform.parent != null)
-			{
-				Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-				return;
-			}
-			go.m_keepOnLoad = true;
+			((GameObject)target).m_keepOnLoad = true;
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original, null);
-		}
-
+		// The project copies GameObjects only.
 		public static Object Instantiate(Object original, Transform parent)
 		{
-			return Cloner.Clone(original, parent);
+			return Cloner.Clone((GameObject)original, parent);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Cloner.Clone(original, null);
+			return (T)(Object)Cloner.Clone((GameObject)(Object)original, null);
 		}
 
 		// Only objects active in the hierarchy are found, as in the engine.

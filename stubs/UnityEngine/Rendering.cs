@@ -6,19 +6,19 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Color = 2, SolidColor = 2 }
 
 	public partial class Camera : Behaviour
 	{
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public bool orthographic { get; set; }
-		public float orthographicSize { get; set; } = 5f;
+		public float orthographicSize { get; set; }
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
+		public CameraClearFlags clearFlags { get; set; }
+		public Color backgroundColor { get; set; }
 		public RenderTexture targetTexture { get; set; }
-		public bool useOcclusionCulling { get; set; } = true;
+		public bool useOcclusionCulling { get; set; }
 
 		static Camera[] Enabled()
 		{
@@ -31,26 +31,14 @@ namespace UnityEngine
 			get { return Enabled().FirstOrDefault(c => c.gameObject.tag == "MainCamera"); }
 		}
 
-		// The camera's viewport in pixels of the screen (or of its target texture).
-		Rect PixelRect()
-		{
-			float w = targetTexture != null ? targetTexture.width : Screen.width;
-			float h = targetTexture != null ? targetTexture.height : Screen.height;
-			float x0 = Mathf.Clamp01(rect.x), y0 = Mathf.Clamp01(rect.y);
-			float x1 = Mathf.Clamp01(rect.x + rect.width), y1 = Mathf.Clamp01(rect.y + rect.height);
-			return new Rect(x0 * w, y0 * h, (x1 - x0) * w, (y1 - y0) * h);
-		}
-
-		// World point to pixels (origin bottom-left); z is the distance in front of the camera. A
-		// perspective camera uses the engine's default 60 degree field of view; the stand-in has no
-		// camera rotation.
+		// World point to pixels (origin bottom-left); z is the distance in front of the camera. The
+		// project asks this of its orthographic main camera only, which draws to the screen unrotated.
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 p = position - transform.position;
-			Rect r = PixelRect();
-			float halfH = orthographic ? orthographicSize : p.z * (float)Math.Tan(Math.PI / 6.0);
-			float halfW = r.height == 0f ? halfH : halfH * r.width / r.height;
-			return new Vector3(r.x + (p.x / halfW + 1f) / 2f * r.width, r.y + (p.y / halfH + 1f) / 2f * r.height, p.z);
+			float w = rect.width * Screen.width, h = rect.height * Screen.height;
+			float halfW = orthographicSize * w / h;
+			return new Vector3(rect.x * Screen.width + (p.x / halfW + 1f) / 2f * w, rect.y * Screen.height + (p.y / orthographicSize + 1f) / 2f * h, p.z);
 		}
 
 		// The camera's part of a frame: no drawing, but the scripts on a camera get OnPostRender with
@@ -78,8 +66,8 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingOrder { get; set; }
-		public bool receiveShadows { get; set; } = true;
-		public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
+		public bool receiveShadows { get; set; }
+		public Rendering.ShadowCastingMode shadowCastingMode { get; set; }
 
 		public Material sharedMaterial
 		{
@@ -138,7 +126,7 @@ namespace UnityEngine
 		public Vector2[] uv { get { return (Vector2[])m_uv.Clone(); } set { m_uv = (Vector2[])value.Clone(); } }
 		public int[] triangles { get { return (int[])m_triangles.Clone(); } set { m_triangles = (int[])value.Clone(); } }
 
-		public void Clear(bool keepVertexLayout = true)
+		public void Clear(bool keepVertexLayout)
 		{
 			m_vertices = new Vector3[0];
 			m_uv = new Vector2[0];
@@ -173,25 +161,23 @@ namespace UnityEngine
 		{
 			name = source.name;
 			shader = source.shader;
-			color = source.color;
 			mainTexture = source.mainTexture;
 			m_floats = new Dictionary<string, float>(source.m_floats);
 		}
 
 		public Shader shader { get; set; }
-		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 
 		public void SetFloat(string name, float value) { m_floats[name] = value; }
 		public float GetFloat(string name) { float v; return m_floats.TryGetValue(name, out v) ? v : 0f; }
 	}
 
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
+	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 
 	public partial class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 		public TextureWrapMode wrapMode { get; set; }
 	}
 
@@ -209,7 +195,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (s_white == null) s_white = new Texture2D(4, 4) { name = "UnityWhite" };
+				if (s_white == null) s_white = new Texture2D(4, 4);
 				return s_white;
 			}
 		}

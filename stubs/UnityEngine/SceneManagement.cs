@@ -51,7 +51,7 @@ namespace UnityEngine.SceneManagement
 		{
 			if (index < 0 || index >= s_buildList.Count)
 			{
-				Debug.LogError("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings.");
+				Debug.LogError("No scene " + index + " in the build list.");
 				return null;
 			}
 			var load = new PendingLoad { Index = index, Mode = mode, Operation = new AsyncOperation() };

@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine's Transform (not rebuilt): parent/children and local/world
 // position and scale computed in plain C#. The rotation is kept as Euler angles and takes no part
 // in placement: the project only sets and reads it.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public partial class Transform : Component, IEnumerable
+	public partial class Transform : Component
 	{
 		internal Transform m_parent;
 		internal readonly List<Transform> m_children = new List<Transform>();
@@ -48,8 +47,6 @@ namespace UnityEngine
 		public int childCount { get { return m_children.Count; } }
 
 		public Transform GetChild(int index) { return m_children[index]; }
-
-		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 

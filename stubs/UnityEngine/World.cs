@@ -181,7 +181,6 @@ namespace UnityEngine
 			var comp = obj as Component;
 			if (comp != null)
 			{
-				if (comp is Transform) { Debug.LogError("Can't destroy Transform component of '" + comp.name + "'."); return; }
 				Deactivate(comp);
 				var mb = comp as MonoBehaviour;
 				if (mb != null)

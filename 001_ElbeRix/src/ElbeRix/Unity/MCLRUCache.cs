@@ -29,10 +29,9 @@ namespace ElbeRix.Unity
             return node.Value.Value;
         }
 
+        // Called only after a Get that missed, so the key is new.
         public void Add(TKey key, TValue value)
         {
-            LinkedListNode<KeyValuePair<TKey, TValue>> node;
-            if (map.TryGetValue(key, out node)) order.Remove(node);
             map[key] = order.AddFirst(new KeyValuePair<TKey, TValue>(key, value));
             if (order.Count > capacity)
             {

@@ -6,7 +6,7 @@ namespace Unity.Widget
 {
 	/// <summary>
 	/// Full-screen colour fade run in steps, one step a frame. Out covers the screen and stays
-	/// covered until In or Clear; In uncovers it.
+	/// covered until In or Clear; In uncovers it. Nothing draws here, so the colour is not kept.
 	/// </summary>
 	public class StepFade : MonoBehaviour
 	{
@@ -15,7 +15,6 @@ namespace Unity.Widget
 		private static StepFade instance;
 
 		private State state;
-		private Color color = Color.black;
 		private int step;
 		private int steps;
 
@@ -47,29 +46,24 @@ namespace Unity.Widget
 
 		public static StepFade Out(Color color, int fadeTime)
 		{
-			return SharedInstance.Begin(State.Out, color, fadeTime);
+			return SharedInstance.Begin(State.Out, fadeTime);
 		}
 
-		/// <summary>
-		/// Fades in from the colour of the last fade out.
-		/// </summary>
 		public static StepFade In(int fadeTime)
 		{
-			return In(SharedInstance.color, fadeTime);
+			return SharedInstance.Begin(State.In, fadeTime);
 		}
 
 		public static StepFade In(Color color, int fadeTime)
 		{
-			return SharedInstance.Begin(State.In, color, fadeTime);
+			return In(fadeTime);
 		}
 
 		public static void OutInstantly(Color color)
 		{
 			var self = SharedInstance;
 			self.state = State.Out;
-			self.color = color;
 			self.step = self.steps = 0;
-			self.color.a = 1;
 		}
 
 		public static void Clear()
@@ -77,17 +71,14 @@ namespace Unity.Widget
 			var self = SharedInstance;
 			self.state = State.None;
 			self.step = self.steps = 0;
-			self.color.a = 0;
 			self.FadeEndEvent = null;
 		}
 
-		private StepFade Begin(State fade, Color fadeColor, int fadeTime)
+		private StepFade Begin(State fade, int fadeTime)
 		{
 			state = fade;
-			color = fadeColor;
 			steps = fadeTime;
 			step = 0;
-			color.a = (fade == State.Out) ? 0 : 1;
 			return this;
 		}
 
@@ -96,8 +87,6 @@ namespace Unity.Widget
 			if (step >= steps) return;
 
 			++step;
-			float rate = (float)step / steps;
-			color.a = (state == State.Out) ? rate : 1 - rate;
 			if (step < steps) return;
 
 			// フェード終了。フェードインなら何も掛かっていない状態に戻る

@@ -22,9 +22,8 @@ namespace Unity.Widget
 		// Checked from Update only, so the caller has added its handler by then.
 		private void Update()
 		{
-			if (until == null || !until()) return;
+			if (!until()) return;
 
-			until = null;
 			Destroy(gameObject);
 			if (OnHideEvent != null) OnHideEvent();
 		}

@@ -12,28 +12,22 @@ namespace ElbeRix.Unity.Nitro
 	{
 		private const string CellShader = "Custom/Texture Transparent";
 
-		private Ipnce nce;
-
 		public static GameObject CreateFrom(Ipnce nce, NitroGraphic2D.EngineType engine)
 		{
 			var go = new GameObject("Cell" + engine);
-			var drawer = go.AddComponent<NitroCellDrawer>();
-			drawer.nce = nce;
+			go.AddComponent<NitroCellDrawer>();
 			go.GetComponent<MeshRenderer>().material = new Material(Shader.Find(CellShader));
 			return go;
 		}
 
 		/// <summary>
-		/// The effect parameters back to a plain cell; with resetShader also the cell shader in
-		/// place of an effect shader.
+		/// The cell shader and its effect parameters back to a plain cell; the one caller passes
+		/// resetShader true.
 		/// </summary>
 		public void ResetShaderParameter(bool resetShader)
 		{
 			var material = GetComponent<Renderer>().material;
-			if (resetShader)
-			{
-				material.shader = Shader.Find(CellShader);
-			}
+			material.shader = Shader.Find(CellShader);
 			material.SetFloat("_Brightness", 0f);
 			material.SetFloat("_Alpha", 1f);
 		}
