@@ -108,13 +108,17 @@ public class BootTests
 		Assert.False(TouchInput.IsLock);
 	}
 
-	[Fact]
-	public void Reboot_WhenBootLoadFails_UntilTheSaveFileReads()
+	// A System file too short to parse, or one that can't be decrypted.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void Reboot_WhenBootLoadFails_UntilTheSaveFileReads(bool encrypted)
 	{
 		Fresh();
 		string system = ClientDefine.SaveDataDirPath + "/001";
 		Directory.CreateDirectory(ClientDefine.SaveDataDirPath);
-		AppUtil.FileUtility.WriteToFile(new byte[3], system, true, false);
+		if (encrypted) AppUtil.FileUtility.WriteToFile(new byte[3], system, true, false);
+		else File.WriteAllBytes(system, new byte[5]);
 
 		OpenBoot();
 		RunUntil(() => loaded.Count(n => n == "Reboot") >= 2);

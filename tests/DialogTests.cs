@@ -212,9 +212,12 @@ public class DialogTests
 		load.OnCloseEvent += b => closed = b;
 		Tap(load, "OnTapButtonYes");
 		Assert.Equal(Localization.Get("DIALOG_ITEM_NOT_PURCHASE"), Get<UILabel>(Top(), "message").text);
-		Tap(Top(), "OnTapButtonOK");
-		StandIn.Frame(2);
+		// The back key answers the notice on top, not the load dialog under it.
+		StandIn.Frame(61);
+		StandIn.Back();
+		StandIn.Frame(3);
 		Assert.Equal(Dialog.ButtonTypes.Purchase, closed);
+		Assert.False(Dialog.Exists);
 	}
 
 	// Job 12: opened over a faded-out screen the dialog shows through a cleared fade; No (the back

@@ -73,11 +73,11 @@ public class NitroTests
 	{
 		Fresh();
 		TouchAt(400, 200, true);
-		TouchAt(400, 200, true);
+		TouchAt(480, 200, true);
 		TouchAt(-20, 200, true);      // dragged onto the bar left of the logical screen
 		Assert.True(TouchInput.IsTouchNow());
-		Assert.Equal(100, TouchInput.GetPosX());
-		Assert.False(TouchInput.IsTouched(96, 48, 8, 8));
+		Assert.Equal(120, TouchInput.GetPosX());
+		Assert.False(TouchInput.IsTouched(116, 48, 8, 8));
 
 		TouchAt(0, 0, false);
 		TouchInput.Read();

@@ -19,7 +19,17 @@ public class BootLoad : MonoBehaviour
 
 		// セーブデータ
 		var saveData = new SaveData(ClientDefine.SaveDataDirPath);
-		if (!saveData.Load(SaveData.FileTypes.System | SaveData.FileTypes.ReadFlags | SaveData.FileTypes.Suspend | SaveData.FileTypes.AutoSave))
+		bool isLoaded;
+		try
+		{
+			isLoaded = saveData.Load(SaveData.FileTypes.System | SaveData.FileTypes.ReadFlags | SaveData.FileTypes.Suspend | SaveData.FileTypes.AutoSave);
+		}
+		catch (Exception)
+		{
+			// A file that can't be decrypted fails the boot like one that can't be parsed.
+			isLoaded = false;
+		}
+		if (!isLoaded)
 		{
 			done(true);
 			yield break;

@@ -53,7 +53,8 @@ public class LoadDialog : Dialog {
 
     private void Update()
     {
-        // The back key acts as No.
+        // The back key acts as No, while no dialog (the not-purchased notice) is over this one.
+        if (!IsCurrent) return;
         if (AndroidBackKey.IsPushed)
         {
             if (noButton != null)

@@ -59,10 +59,10 @@ public class TouchInput
 		else
 		{
 			// 画面端をタッチしている場合には前回の座標をつかう
-			if(work.prevDispPos.IsTouched && work.dispPos.IsTouched)
+			if(prev.IsTouched && work.dispPos.IsTouched)
 			{
-				work.dispPos.x = work.prevDispPos.x;
-				work.dispPos.y = work.prevDispPos.y;
+				work.dispPos.x = prev.x;
+				work.dispPos.y = prev.y;
 			}
 			else
 			{
