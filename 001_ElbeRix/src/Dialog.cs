@@ -50,7 +50,8 @@ public class Dialog : MonoBehaviour
     // プロパティ
     public static bool Exists { get { return dataHolder.DataCount > 0; } }
 
-    public bool IsCurrent { get { return dataHolder.Peek() == this; } }
+    // A dialog closed this frame still gets its Update, with the stack maybe empty.
+    public bool IsCurrent { get { return Exists && dataHolder.Peek() == this; } }
 
     public bool IsActive
     {
