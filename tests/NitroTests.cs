@@ -281,27 +281,25 @@ public class NitroTests
 	}
 
 	[Fact]
-	public void Model_Placed_ScaleFromOne_RotationWrappedOnce()
+	public void Model_LoadedUnderModelRoot_Placed_ScaleFromOne_RotationWrappedOnce()
 	{
 		Fresh();
-		var wk = new OBJ3D_WORK { mesh = new GameObject("model") };
-		var model = new G3DModel.Work(wk, 7);
+		var app = OpenBoot();
+		StandIn.Prefab(FileList.GetModelFileName(7), new GameObject("model"));
 		var v = new Graphics.Vector3();
 		v.x.AddInt(3);
 		v.z.AddInt(-2);
-		model.trans = v;
-		Assert.Equal(new Vector3(3, 0, -2), model.Model.transform.localPosition);
-		model.scale = new Graphics.Vector3();
-		Assert.Equal(Vector3.one, model.Model.transform.localScale);
-		model.scale = v;
-		Assert.Equal(new Vector3(4, 1, -1), model.Model.transform.localScale);
-
 		var r = new Graphics.Vector3();
 		r.x.AddInt(-30);
 		r.y.AddInt(400);
 		r.z.AddInt(800);
-		model.rot = r;
+		var model = G3DModel.LoadModel(7, v, v, r);
+		Assert.Same(app.NitroGraphic3D.ModelRoot, model.Model.transform.parent);
+		Assert.Equal(new Vector3(3, 0, -2), model.Model.transform.localPosition);
+		Assert.Equal(new Vector3(4, 1, -1), model.Model.transform.localScale);
 		Assert.Equal(new[] { 330, 40, 440 }, new[] { model.rot.x.Int, model.rot.y.Int, model.rot.z.Int });
+		model.scale = new Graphics.Vector3();
+		Assert.Equal(Vector3.one, model.Model.transform.localScale);
 	}
 
 	[Theory]

@@ -283,17 +283,24 @@ public class ScreenTests
 
 	// Job 28
 	[Fact]
-	public void ScreenControllers_InitThenDisplay_TitleAppendedToScreenView()
+	public void ScreenControllers_PrefabUnderController_TitleAppendedToScreenView()
 	{
 		Fresh();
+		StandIn.Prefab("Title/Screen_Title", new GameObject("Screen_Title"));
+		StandIn.Prefab("Option/Screen_Option", new GameObject("Screen_Option"));
 		var title = new GameObject("TitleScreen", typeof(TitleSController));
 		var option = new GameObject("OptionScreen", typeof(OptionSController));
 		StandIn.Frame();
 
 		Assert.Equal(ScreenView.SharedInstance.transform, title.transform.parent);
+		Assert.Equal("Screen_Title(Clone)", title.transform.GetChild(0).name);
 		Assert.Null(option.transform.parent);
-		// The prefabs are Unity content: the stand-in has none, so no child is made.
-		Assert.Equal(0, title.transform.childCount);
-		Assert.Equal(0, option.transform.childCount);
+		Assert.Equal("Screen_Option(Clone)", option.transform.GetChild(0).name);
+
+		var copy = title.transform.GetChild(0).gameObject;
+		title.GetComponent<TitleSController>().Dispose();
+		StandIn.Frame();
+		Assert.False(copy);
+		Assert.Equal(0, ScreenView.SharedInstance.transform.childCount);
 	}
 }

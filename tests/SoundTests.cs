@@ -31,6 +31,9 @@ public class SoundTests
 		Assert.Equal(0.4f, se.volume);
 		Assert.False(se.loop);
 		Assert.True(se.isPlaying);
+		// A resume, as a closing save dialog sends it, leaves a playing SE playing.
+		AppCore.gkj1._Gkj1Sound.SePause(false);
+		Assert.True(se.isPlaying);
 	}
 
 	// A looping SE pauses, resumes and stops; a save keeps it only while it plays, never a one-shot.
@@ -50,6 +53,7 @@ public class SoundTests
 		sound.SePause(false);
 		Assert.Equal(27, saved());
 		sound.SeStop((int)GKJ1.Se.Mode.Normal);
+		sound.SePause(false);
 		Assert.False(SeSource().isPlaying);
 		Assert.Equal(0, AppCore.gkj1.SeCtrlGet());
 

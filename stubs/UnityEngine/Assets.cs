@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's asset classes (not rebuilt): Resources reads the text assets the
-// build copies beside the program; art comes back as a blank placeholder, prefabs as null.
+// build copies beside the program; art comes back as a blank placeholder, prefabs as the host put them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,10 +21,15 @@ namespace UnityEngine
 		static readonly string[] s_textExtensions = { ".txt", ".bytes" };
 
 		static Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
+		internal static Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-		internal static void Reset() { s_loaded = new Dictionary<string, Object>(); }
+		internal static void Reset()
+		{
+			s_loaded = new Dictionary<string, Object>();
+			s_prefabs = new Dictionary<string, GameObject>();
+		}
 
 		public static Object Load(string path)
 		{
@@ -49,6 +54,9 @@ namespace UnityEngine
 
 		static Object LoadNew(string path, Type systemTypeInstance)
 		{
+			GameObject prefab;
+			if (s_prefabs.TryGetValue(path, out prefab) && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+				return prefab;
 			string file = Find(path);
 			if (file != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
 				return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
@@ -112,9 +120,9 @@ namespace UnityEngine
 			StandIn.SoundsPlayed.Add(clip.name);
 		}
 
-		// Only a paused source plays on; a stopped one stays stopped.
+		// Only a paused source plays on; a playing one keeps playing, a stopped one stays stopped.
 		public void Pause() { if (isPlaying) { paused = true; isPlaying = false; } }
-		public void UnPause() { isPlaying = paused; paused = false; }
+		public void UnPause() { if (paused) isPlaying = true; paused = false; }
 		public void Stop() { isPlaying = false; paused = false; }
 	}
 

@@ -59,6 +59,13 @@ namespace UnityEngine
 			SceneManager.s_buildList = names.ToList();
 		}
 
+		// A prefab at Resources/<path>, as the Unity project holds it: an asset, out of the scene.
+		public static void Prefab(string path, GameObject prefab)
+		{
+			foreach (GameObject go in World.Tree(prefab)) World.Objects.Remove(go);
+			Resources.s_prefabs[path] = prefab;
+		}
+
 		// Screen position in pixels, origin bottom-left as the engine gives it.
 		public static void Touch(float x, float y, bool down)
 		{
