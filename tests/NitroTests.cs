@@ -132,6 +132,27 @@ public class NitroTests
 		Assert.Equal(new Color(1, 0, 0, 0.5f), g.MasterFade.color);
 	}
 
+	// Start resets the extra layer: no picture, so hidden. A cell's reset keeps its shader unless asked.
+	[Fact]
+	public void Resets_ExtraLayerHiddenWithoutPicture_CellShaderOnlyWhenAsked()
+	{
+		Fresh();
+		var g = Screen2D(NitroGraphic2D.EngineType.A);
+		StandIn.Frame(2);
+		Assert.Null(Mat(g.BGExtra).mainTexture);
+		Assert.False(g.BGExtra.gameObject.activeSelf);
+
+		var cell = g.CreateCellObj(new Ipnce()).GetComponent<NitroCellDrawer>();
+		Material m = cell.GetComponent<Renderer>().material;
+		m.shader = Shader.Find("Nitro/Cell Add");
+		m.SetFloat("_Alpha", 0.5f);
+		cell.ResetShaderParameter(false);
+		Assert.Equal("Nitro/Cell Add", m.shader.name);
+		Assert.Equal(1f, m.GetFloat("_Alpha"));
+		cell.ResetShaderParameter(true);
+		Assert.Equal("Custom/Texture Transparent", m.shader.name);
+	}
+
 	[Fact]
 	public void Screen2D_PriorityDepthWrapAffine()
 	{

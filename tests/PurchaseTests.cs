@@ -142,6 +142,27 @@ public class PurchaseTests
 		Assert.Equal(-1, bought);
 	}
 
+	// Restore: of the plug-in's answer, only a purchase in state Purchased sets its flag and enters the receipt.
+	[Fact]
+	public void RestoreAnswer_RefundedPurchaseNotKept()
+	{
+		Setup();
+		var store = Open(id => bought = id);
+		var receiver = UnityEngine.Object.FindObjectOfType<IABReceiver>();
+		receiver.gameObject.SetActive(false);   // the plug-in's answer is still on its way
+		Tap(store, "OnTapRestoreButton");
+		receiver.gameObject.SetActive(true);
+		Func<int, int, string> owned = (i, state) => "{\"purchaseData\":{\"productId\":\"" + IAPProduct.IDList[i] +
+			"\",\"purchaseState\":" + state + "},\"signature\":\"\"}";
+		receiver.queryInventorySucceeded("[" + owned(1, 0) + "," + owned(2, 2) + "]");
+
+		Assert.Equal(Localization.Get("DIALOG_RESTORE_SUCCESS"), Message(Top()));
+		Assert.True(PurchaseManager.IsPurchased(1));
+		Assert.False(PurchaseManager.IsPurchased(2));
+		Assert.Contains(IAPProduct.IDList[1], Receipt());
+		Assert.DoesNotContain(IAPProduct.IDList[2], Receipt());
+	}
+
 	// Job 9: the stand-in's JSON through IABReceiver to the sku, result, purchase and inventory events.
 	[Fact]
 	public void PluginJson_ReachesSkuResultPurchaseAndInventoryEvents()

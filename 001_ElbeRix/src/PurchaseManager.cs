@@ -149,9 +149,12 @@ public class PurchaseManager : MonoBehaviour
 
 	/// <summary>
 	/// Sets the product's flag and adds its purchase data to the receipt, one line per purchase.
+	/// A canceled or refunded purchase is not kept.
 	/// </summary>
 	static void Keep(IabPurchase purchase)
 	{
+		if (purchase.PurchaseState != IabPurchase.PurchaseStateKind.Purchased)
+			return;
 		OptionalDataManager optionalData = AppCore.SharedInstance.OptionalData;
 		optionalData.GetDataFromId(purchase.ProductId).SetFlag(true);
 

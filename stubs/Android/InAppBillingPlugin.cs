@@ -110,7 +110,9 @@ namespace jp.co.meldavel.inappbillingplugin
 
 		static void Send(string method, JsonNode json)
 		{
-			GameObject.Find(s_receiver).SendMessage(method, json.ToJsonString());
+			// As UnitySendMessage: an answer to a receiver that is not in the scene is dropped.
+			GameObject receiver = GameObject.Find(s_receiver);
+			if (receiver != null) receiver.SendMessage(method, json.ToJsonString());
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace ElbeRix.Unity.IO
 
         public EntangledInt(int value)
         {
-            mask = System.Random.Shared.Next(int.MinValue, int.MaxValue);
+            mask = UnityEngine.Random.Range(int.MinValue, int.MaxValue);
             Value = value;
         }
 
