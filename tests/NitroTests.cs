@@ -235,8 +235,12 @@ public class NitroTests
 		Assert.Same(cam.targetTexture, bridges[0].GetComponent<Renderer>().material.mainTexture);
 		Assert.Null(bridges[1].GetComponent<Renderer>().material.mainTexture);
 
+		// The drawer's own material and mesh copy go with it.
+		var mesh = bridges[0].GetComponent<MeshFilter>().mesh;
+		var material = bridges[0].GetComponent<Renderer>().material;
 		bridges[0].Dispose();
 		StandIn.Frame();
+		Assert.True(!mesh && !material);
 		Assert.Same(cam.targetTexture, bridges[1].GetComponent<Renderer>().material.mainTexture);
 	}
 
@@ -365,6 +369,7 @@ public class NitroTests
 		var rect = sub.GetComponent<Camera>().rect;
 		Assert.Equal(new[] { 0.25f, 0.25f, 0.5f, 0.5f }, new[] { rect.x, rect.y, rect.width, rect.height }, new Close());
 		Assert.True(sub.GetComponent<Camera>().orthographic);
+		Assert.Equal(192f, sub.GetComponent<Camera>().orthographicSize);
 	}
 
 	class Close : System.Collections.Generic.IEqualityComparer<float>

@@ -363,7 +363,7 @@ public class AppCore : MonoBehaviour
 
     private void OnApplicationQuit()
     {
-        m_app.OnAppQuit();
+        if (m_app != null) m_app.OnAppQuit();
     }
 
     public void ExecuteResourcesUnload()

@@ -76,6 +76,7 @@ public class GAMESET_DATA : IStorable, ICopyable<GAMESET_DATA>
 		le_obj = new EVENT_OBJ();
 		re_obj = new EVENT_OBJ();
 		if (obj_map != null) for (int i = 0; i < obj_map.Length; ++i) { obj_map[i].Clear(); };
+		updn_obj_max = 0; map_px = 0; map_py = 0; mode_main = 0; event_dm = 0; mapcharadr = 0; overlaybank = 0;
 		mychar_data = new MYCHAR_DATA();
 		mapinf_data = new MAPINF_DATA();
 		mapbuff_data = new MAP_BUFF();

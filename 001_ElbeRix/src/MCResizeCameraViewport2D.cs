@@ -37,7 +37,7 @@ public class MCResizeCameraViewport2D : MonoBehaviour
         m_camera.rect = rect;
 
         // Scales the orthographic size by the fraction of the main viewport this camera covers.
-        m_camera.orthographicSize = rect.height / m_mainCamera.rect.height;
+        m_camera.orthographicSize = m_mainCamera.orthographicSize * rect.height / m_mainCamera.rect.height;
     }
 
     bool IsValid

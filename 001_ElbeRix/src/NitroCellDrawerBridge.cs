@@ -116,6 +116,9 @@ public class NitroCellDrawerBridge : MonoBehaviour
 	public void Dispose()
 	{
 		Clear();
+		// The material and the filter's mesh copy are this drawer's own; they outlive the object.
+		if (null != m_meshFilter) Destroy(m_meshFilter.mesh);
+		Destroy(m_material);
 		m_meshFilter = null;
 		m_material = null;
 

@@ -5,6 +5,7 @@ public class NativeUtility {
         UnityEngine.AndroidJavaObject statFs = new UnityEngine.AndroidJavaObject("android.os.StatFs", new object[] {UnityEngine.Application.temporaryCachePath});
         int availableBlocks = statFs.Call<int>("getAvailableBlocks", new object[0]);
         int blockSize = statFs.Call<int>("getBlockSize", new object[0]);
+        statFs.Dispose();
         // Widening both factors to long before multiplying keeps the product from overflowing int;
         // two billion blocks of any size would wrap.
         long availableBytes = (long)availableBlocks * (long)blockSize;

@@ -81,7 +81,6 @@ namespace ElbeRix.Unity
         [Conditional("_MC_ENABLE_CONSOLE_LOG_")]
         static public void LogError(string message)
         {
-            Debug.LogError(message);
             UnityEngine.Object context = null;
             Debug.LogError(message, context);
         }

@@ -36,6 +36,7 @@ namespace ElbeRix.Unity.Nitro
 
         public void Dispose()
         {
+            Destroy(GetComponent<Renderer>().material);
             Destroy(gameObject);
         }
     }
