@@ -112,13 +112,13 @@ public class AppCore : MonoBehaviour
         LocalizeManager  = new Net.LocalizeManager();
         OptionalData = new OptionalDataManager();
         
-        // Waits one frame before creating the camera and loading scene 8 additively, and one more
-        // before the boot load starts.
+        // Waits one frame before creating the camera and loading CommonAssets additively, and one
+        // more before the boot load starts.
         yield return null;
         CreateBackgroundCamera();
 
         KeyChainBinding.Init(ElbeRix.Unity.MCSystem.PermanentDirectoryPath, ClientDefine.KeyAndroidKeyChain);
-        SceneManager.LoadScene(8, LoadSceneMode.Additive);
+        SceneManager.LoadScene((int)SceneName.CommonAssets, LoadSceneMode.Additive);
 
         yield return null;
         StartBootLoad();
@@ -163,9 +163,9 @@ public class AppCore : MonoBehaviour
 
         ClearMemoryCache();
 
-        // Scene 2 is loaded in single mode and replaces the loaded scenes. This object stays
-        // because of DontDestroyOnLoad.
-        AsyncOperation async = SceneManager.LoadSceneAsync(2);
+        // The Reboot scene is loaded in single mode and replaces the loaded scenes. This object
+        // stays because of DontDestroyOnLoad.
+        AsyncOperation async = SceneManager.LoadSceneAsync((int)SceneName.Reboot);
         while (!async.isDone) yield return null;
 
         // A first boot that failed has made no game yet.
@@ -197,7 +197,7 @@ public class AppCore : MonoBehaviour
         bootLoad.Run(
             bError =>
             {
-                // On failure the whole boot repeats: Reboot reloads scene 2 and calls
+                // On failure the whole boot repeats: Reboot reloads the Reboot scene and calls
                 // StartBootLoad again.
                 if (bError)
                 {

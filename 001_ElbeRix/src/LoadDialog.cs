@@ -66,7 +66,7 @@ public class LoadDialog : Dialog {
 
     public void OnTapButtonYes()
     {
-        AppCore.PlaySE(2);
+        AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_DECIDED);
         if (isSelectabledEpisode)
         {
             // The back key stays blocked until the fade ends, so the dialog can't be closed a
@@ -93,7 +93,7 @@ public class LoadDialog : Dialog {
 
     public void OnTapButtonNo()
     {
-        AppCore.PlaySE(3);
+        AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_CANCEL);
         if (isFadeOut)
         {
             StepFade.OutInstantly(Color.black);

@@ -131,14 +131,14 @@ public class OptionDialog : Dialog
 
     public void OnTapButtonBack()
     {
-        AppCore.PlaySE(3);
+        AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_CANCEL);
         Close(ButtonTypes.Back);
     }
 
 
     public void OnTapButtonLicenseOpen()
     {
-        AppCore.PlaySE(2);
+        AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_DECIDED);
         var panel = licenseWindow.GetComponentInChildren<UIPanel>(true);
         // Keeps the license panel one depth above this dialog.
         panel.depth = this.GetComponent<UIPanel>().depth + 1;
@@ -147,13 +147,13 @@ public class OptionDialog : Dialog
 
     public void OnTapButtonLicenseClose()
     {
-        AppCore.PlaySE(2);
+        AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_DECIDED);
         licenseWindow.SetActive(false);
     }
 
     public void OnTapButtonDefault()
     {
-        AppCore.PlaySE(2);
+        AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_DECIDED);
         // Restarts the timer so the toggle resets below play only the button SE.
         this.muteTimer = 0.1f;
         this.bgmVolumeSlider.value = 0.7f;
@@ -204,7 +204,7 @@ public class OptionDialog : Dialog
     {
         if (this.muteTimer <= 0)
         {
-            AppCore.PlaySE(2);
+            AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_DECIDED);
         }
     }
 

@@ -11,13 +11,13 @@ public class RetryDialog : Dialog
 
     public void OnTapButtonRetry()
     {
-        AppCore.PlaySE(2);
+        AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_DECIDED);
         Close(ButtonTypes.Retry);
     }
 
     public void OnTapButtonTitle()
     {
-        AppCore.PlaySE(2);
+        AppCore.PlaySE((int)ClientConstValues.SE.SE_SYS_DECIDED);
         Close(ButtonTypes.Title);
     }
 }

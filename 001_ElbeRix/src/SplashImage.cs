@@ -23,7 +23,7 @@ public class SplashImage : MonoBehaviour {
     }
 
     private void Awake() {
-        // Keeps the splash alive through LoadScene(1) until Delete is called.
+        // Keeps the splash alive through the Boot scene's load until Delete is called.
         DontDestroyOnLoad( gameObject );
 
         image.sprite = Resources.Load<Sprite>( "AndroidSplashImage" );
@@ -33,6 +33,6 @@ public class SplashImage : MonoBehaviour {
 
     private void Start() {
         // Loads build index 1 from Start, so Awake has already set the sprite.
-        SceneManager.LoadScene( 1 );
+        SceneManager.LoadScene( (int)SceneName.Boot );
     }
 }
