@@ -41,9 +41,7 @@ public class G3DModel
 				// The stored scale is an offset from one, so a zero vector gives the model unit
 				// scale.
 				scale_property = value;
-				Vector3 VectorOne = Vector3.one;
-				CS_Vector3 InScale = scale_property;
-				Obj3DWork.scale = VectorOne + InScale;
+				Obj3DWork.scale = Vector3.one + scale_property;
 			}
 		}
 		public CS_Vector3 rot

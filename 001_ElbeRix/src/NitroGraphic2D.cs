@@ -246,7 +246,6 @@ public class NitroGraphic2D : MonoBehaviour {
 
     public bool IsAffineBG(uint no, uint DISPCNT)
     {
-        bool isAffine = true;
         // Rows are BG0..BG3 and columns are the BG mode 0..7. Only BG2 and BG3 can be affine.
         bool[,] affineFlag = new bool[4, 8]
         {
@@ -257,7 +256,7 @@ public class NitroGraphic2D : MonoBehaviour {
         };
         // The BG mode is in DISPCNT bits 0..2, which keeps the column index within 0..7.
         uint mode = (DISPCNT & 0x00000007) >> 0;
-        return affineFlag[no, mode] == isAffine;
+        return affineFlag[no, mode];
     }
 
     public void UpdateAffine(uint no, uint DISPCNT, ushort PA, ushort PB, ushort PC, ushort PD, uint X, uint Y)

@@ -40,8 +40,7 @@ public class NitroGraphic3D : MonoBehaviour {
     }
     private void SetEnableOutlineInner(bool bEnable)
     {
-        Material material = bEnable ? m_plateOutlineMaterial : m_plateDefaultMaterial;
-        PerspectivePlate.material = material;
+        PerspectivePlate.material = bEnable ? m_plateOutlineMaterial : m_plateDefaultMaterial;
     }
     public NitroCellDrawer CreateSoftwareSprite(Ipnce nce)
     {

@@ -16,8 +16,7 @@ public class OffScreenCamera : MonoBehaviour
 		{
 			if (Camera.targetTexture != null)
 			{
-				var renderer = RenderTexture.active;
-				OnPostRenderDelegate(renderer);
+				OnPostRenderDelegate(RenderTexture.active);
 			}
 		}
 	}

@@ -83,8 +83,7 @@ public class OffScreenRenderer : MonoBehaviour
 
 	public NitroCellDrawer GetDrawerFromGameObject(GameObject go)
 	{
-		var drawer = drawers[ToKey(go)];
-		return drawer.GetComponent<NitroCellDrawer>();
+		return drawers[ToKey(go)].GetComponent<NitroCellDrawer>();
 	}
 	
 	public void DeleteFromGameObject(GameObject go)

@@ -208,13 +208,9 @@ public class SaveData
         // close.
         writer.Close();
 
-        byte[] array = stream.ToArray();
-
         // Encryption and compression flags here must match those used in ReadFromFile, or reads
         // produce garbage.
-        FileUtility.WriteToFile(array, filePath, FileEncrypted, FileCompressed);
-
-        array = null;
+        FileUtility.WriteToFile(stream.ToArray(), filePath, FileEncrypted, FileCompressed);
 
         return true;
     }

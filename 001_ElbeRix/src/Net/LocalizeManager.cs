@@ -33,13 +33,9 @@ namespace Net {
         }
 
         public void Load() {
-            {
-                NCLanguage dest;
-                foreach (NCLanguage value in Enum.GetValues(typeof(NCLanguage))) {
-                    dest = value;
-                    // Registers a path for every language, whether or not its file exists yet.
-                    Localization.SetOverrideLanguage(dest.ToString(), GetLocalFilePath(dest));
-                }
+            foreach (NCLanguage language in Enum.GetValues(typeof(NCLanguage))) {
+                // Registers a path for every language, whether or not its file exists yet.
+                Localization.SetOverrideLanguage(language.ToString(), GetLocalFilePath(language));
             }
         }
 
@@ -51,14 +47,10 @@ namespace Net {
         /// ローカルのローカライズキャッシュ情報をクリアする
         /// </summary>
         public void ClearLocalCache() {
-            {
-                NCLanguage language;
-                foreach (NCLanguage value in Enum.GetValues(typeof(NCLanguage))) {
-                    language = value;
-                    string tKey = GetLocalFilePath(language);
-                    if (File.Exists(tKey)) {
-                        File.Delete(tKey);
-                    }
+            foreach (NCLanguage language in Enum.GetValues(typeof(NCLanguage))) {
+                string filePath = GetLocalFilePath(language);
+                if (File.Exists(filePath)) {
+                    File.Delete(filePath);
                 }
             }
         }

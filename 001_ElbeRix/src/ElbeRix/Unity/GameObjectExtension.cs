@@ -82,7 +82,7 @@ namespace ElbeRix.Unity
                 return null;
             }
             // The copy starts at the scene root and is then moved under the parent.
-            GameObject newObject = GameObject.Instantiate(prefab) as GameObject;
+            GameObject newObject = GameObject.Instantiate(prefab);
             return parent.AddChild(newObject.transform);
         }
 

@@ -81,8 +81,7 @@ namespace ElbeRix.Unity
         [Conditional("_MC_ENABLE_CONSOLE_LOG_")]
         static public void LogError(string message)
         {
-            UnityEngine.Object context = null;
-            Debug.LogError(message, context);
+            Debug.LogError(message);
         }
 
 

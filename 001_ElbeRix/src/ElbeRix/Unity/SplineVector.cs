@@ -36,7 +36,7 @@ namespace ElbeRix.Unity
                 for(j = 0; j <= src.Count * div; j++)
                 {
                     targetPath.Add(
-                        Spline2((float)j / (float)(src.Count * div), p,
+                        Spline2((float)j / (src.Count * div), p,
                             vx, vy, kxvec, kyvec));
                 }
                 return targetPath;
