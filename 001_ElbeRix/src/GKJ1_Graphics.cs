@@ -10,8 +10,8 @@ public partial class GKJ1
 	public NitroGraphic2D G2S;	// 下画面
 
 	/// <summary>
-	/// The font that would write onto the BG layers. Nothing writes text through it here, so there is
-	/// nothing to clear.
+	/// The font that writes onto the BG layers. No text is written through it, so there is nothing to
+	/// clear.
 	/// </summary>
 	public static class GKJ1font
 	{

@@ -7,7 +7,7 @@ public partial class GKJ1
 	public Sound _Gkj1Sound = new Sound();
 
 	/// <summary>
-	/// The BGM cue playing: 0 (muon), as no line here plays a BGM.
+	/// The BGM cue playing: 0 (muon), as no BGM is ever played.
 	/// </summary>
 	public int BgmCtrlGet()
 	{

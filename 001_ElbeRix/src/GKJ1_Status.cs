@@ -5,7 +5,7 @@ public partial class GKJ1
 {
 	/// <summary>
 	///	デモワーク
-	/// No line of the game names a field of it, so it holds none and saves no bytes.
+	/// It holds no field and saves no bytes.
 	/// </summary>
 	public class DEMOW : IStorable
 	{

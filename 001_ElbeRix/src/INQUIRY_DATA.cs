@@ -1,6 +1,6 @@
 /// <summary>
 ///	調査データ
-/// No line of the game names a field of this record, so it holds none and saves no bytes.
+/// It holds no field and saves no bytes.
 /// </summary>
 public class INQUIRY_DATA
 {

@@ -45,25 +45,25 @@ public class MCCameraResizer2D : MonoBehaviour
         float targetAspect = ScreenSize.x / ScreenSize.y;
         // Ratio of screen aspect to design aspect; below 1 the screen is narrower, giving bars top
         // and bottom, otherwise bars left and right.
-        float magic = screenAspect / targetAspect;
+        float aspectScale = screenAspect / targetAspect;
 
         Rect rect = new Rect();
-        if (magic < 1.0f)
+        if (aspectScale < 1.0f)
         {
             rect.x = 0;
             // Example: a 4:3 screen with 960x640 design gives 1.333/1.5 = 0.889, so height 0.889
             // with 0.056 bars above and below.
-            rect.y = (1.0f - magic) / 2.0f;
+            rect.y = (1.0f - aspectScale) / 2.0f;
             rect.width = 1.0f;
-            rect.height = magic;
+            rect.height = aspectScale;
         }
         else
         {
-            float magicFlipped = 1.0f / magic;
+            float inverseAspectScale = 1.0f / aspectScale;
 
-            rect.x = (1.0f - magicFlipped) / 2.0f;
+            rect.x = (1.0f - inverseAspectScale) / 2.0f;
             rect.y = 0;
-            rect.width = magicFlipped;
+            rect.width = inverseAspectScale;
             rect.height = 1.0f;
         }
 

@@ -298,8 +298,8 @@ public class NitroGraphic2D : MonoBehaviour {
     {
         // The EVA and EVB fields are 5 bits each but are limited to 16, so alpha stays within
         // 0..1.
-        ushort aeva1 = (ushort)Mathf.Clamp((BLDALPHA >> 0) & 0x1F, 0, 16);
-        ushort aeva2 = (ushort)Mathf.Clamp((BLDALPHA >> 8) & 0x1F, 0, 16);
+        ushort eva = (ushort)Mathf.Clamp((BLDALPHA >> 0) & 0x1F, 0, 16);
+        ushort evb = (ushort)Mathf.Clamp((BLDALPHA >> 8) & 0x1F, 0, 16);
         // Every layer goes back to default blend and full alpha first, so layers that are not
         // named stay opaque.
         ResetBGBlend();
@@ -310,7 +310,7 @@ public class NitroGraphic2D : MonoBehaviour {
                 {
                     if ((BLDCNT & (0x0001 << i)) != 0)
                     {
-                        BG[i].SetAlphaVal(aeva1 / 16f);
+                        BG[i].SetAlphaVal(eva / 16f);
                         // When any second-target bit is set, a first-target layer also uses
                         // additive blending.
                         if ((BLDCNT & 0x0F00) != 0)
@@ -320,7 +320,7 @@ public class NitroGraphic2D : MonoBehaviour {
                     }
                     else if ((BLDCNT & (0x0100 << i)) != 0)
                     {
-                        BG[i].SetAlphaVal(aeva2 / 16f);
+                        BG[i].SetAlphaVal(evb / 16f);
                     }
                 }
                 break;

@@ -1,6 +1,6 @@
 /// <summary>
-/// The on-screen pad that would stand for the DS pad. Nothing shows or reads one, so there is no
-/// input to stop and no lock to count.
+/// The on-screen pad that stands for the DS pad. None is shown, so there is no input to stop and no
+/// lock to count.
 /// </summary>
 public static class VirtualPadInput
 {
