@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Scene;
 
-// Jobs 19, 1, 2, 3, 4, 16, 17, 18, 27, 32: the start, the boot behind it and what the boot loads.
+// The start, the boot behind it and what the boot loads.
 public class BootTests
 {
 	List<string> loaded = new List<string>();
@@ -28,7 +28,6 @@ public class BootTests
 
 	static SystemDialog ShownDialog() { return UnityEngine.Object.FindObjectOfType<SystemDialog>(); }
 
-	// Job 19
 	[Fact]
 	public void Start_LicenceRefused_NetworkDialog_CheckAgain_BootNeverReached()
 	{
@@ -52,7 +51,6 @@ public class BootTests
 		Assert.Equal(new[] { "Preboot" }, loaded);
 	}
 
-	// Job 1
 	[Fact]
 	public void Boot_FromAwakeToLogo_SaveReadUuidKeptFlagsRestored()
 	{
@@ -83,7 +81,6 @@ public class BootTests
 		Assert.NotNull(GKJ1.SaveDataNavi);
 	}
 
-	// Job 2
 	[Fact]
 	public void Reboot_StopsSound_LocksInput_Scene2_BootsAgain()
 	{
@@ -130,7 +127,6 @@ public class BootTests
 		Assert.True(AppCore.IsReady);
 	}
 
-	// Job 3
 	[Fact]
 	public void SetError_LackOfLocalStorage_DialogThenQuitAfterOk()
 	{
@@ -163,7 +159,6 @@ public class BootTests
 		Assert.False(StandIn.QuitRequested);
 	}
 
-	// Job 4
 	[Fact]
 	public void MainLoop_InputReadEachFrame_LowSpecTwoSteps_StopsWhileDialogOpen()
 	{
@@ -191,7 +186,6 @@ public class BootTests
 		Assert.True(TouchInput.IsTouchNow());
 	}
 
-	// Job 16
 	[Fact]
 	public void LoginUuid_MadeOnce_KeptInKeychain_LocalFilesDeleted()
 	{
@@ -214,7 +208,6 @@ public class BootTests
 		Assert.False(Directory.Exists(ClientDefine.SaveDataDirPath));
 	}
 
-	// Job 17
 	[Fact]
 	public void Localization_EnglishSet_OverridesPerLanguage_CacheCleared()
 	{
@@ -242,7 +235,6 @@ public class BootTests
 		Localization.language = "English";
 	}
 
-	// Job 18
 	[Fact]
 	public void PurchaseRecords_FlagsPerProduct_ReceiptEncrypted_UnreadableDeleted_Clear()
 	{
@@ -268,7 +260,6 @@ public class BootTests
 		Assert.False(File.Exists(file));
 	}
 
-	// Job 27
 	[Fact]
 	public void GameReset_AndStartGame()
 	{
@@ -299,7 +290,6 @@ public class BootTests
 		Assert.Equal(new[] { "Game" }, loaded);
 	}
 
-	// Job 32
 	[Fact]
 	public void Splash_SpriteSet_KeptAcrossLoad_BootLoaded_DeleteRemoves()
 	{

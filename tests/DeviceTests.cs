@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-// Jobs 24 (vibration), 26, 30, 31 and 33: the small device-facing parts.
+// The small device-facing parts.
 public class DeviceTests
 {
 	[Fact]

@@ -1,4 +1,4 @@
-// Jobs 10-14: the dialogs, opened through Dialog.Open as the game opens them, over a booted AppCore.
+// The dialogs, opened through Dialog.Open as the game opens them, over a booted AppCore.
 using System.IO;
 using Unity.Widget;
 using UnityEngine;
@@ -8,7 +8,7 @@ using static Scene;
 
 public class DialogTests
 {
-	// A booted AppCore (the dialogs play their SE through it, as job 1 leaves it) with the dialog
+	// A booted AppCore (the dialogs play their SE through it, as the boot leaves it) with the dialog
 	// prefabs its DialogDataHolder holds.
 	static void Setup()
 	{
@@ -21,7 +21,7 @@ public class DialogTests
 		return ClientDefine.SaveDataDirPath + (type == SaveData.FileTypes.System ? "/001" : "/003");
 	}
 
-	// Job 10: a Yes/No dialog stacked on an OK dialog, closed with the back key.
+	// A Yes/No dialog stacked on an OK dialog, closed with the back key.
 	[Fact]
 	public void StackedYesNoDialogClosesWithBackKey()
 	{
@@ -61,7 +61,7 @@ public class DialogTests
 		Assert.False(GKJ1Core.IsNitroMainLoopPause);
 	}
 
-	// Job 10: the back key presses OK when shown, else No, and nothing with Yes alone; a tap handler
+	// The back key presses OK when shown, else No, and nothing with Yes alone; a tap handler
 	// that answers false keeps the dialog open.
 	[Theory]
 	[InlineData(Dialog.ButtonTypes.OK | Dialog.ButtonTypes.No, Dialog.ButtonTypes.OK)]
@@ -87,7 +87,7 @@ public class DialogTests
 		Assert.Equal(picked == Dialog.ButtonTypes.None, Dialog.Exists);
 	}
 
-	// Job 10: the quit dialog's Yes quits the application.
+	// The quit dialog's Yes quits the application.
 	[Fact]
 	public void QuitDialogYesQuits()
 	{
@@ -99,7 +99,7 @@ public class DialogTests
 		Assert.True(StandIn.QuitRequested);
 	}
 
-	// Job 11: a suspend save from the save dialog writes the file and shows the success message;
+	// A suspend save from the save dialog writes the file and shows the success message;
 	// its OK closes the save dialog, and the next one shows the slot filled.
 	[Fact]
 	public void SuspendSaveWritesFileAndShowsSuccess()
@@ -132,7 +132,7 @@ public class DialogTests
 		Assert.Equal(SaveDataNavigator.GetTimeString(SaveData.SuspendData.SaveTime), Get<UILabel>(save, "deleteDataTimeText").text);
 	}
 
-	// Job 11: a chapter save keeps only the flags; a write that fails shows the failure message and
+	// A chapter save keeps only the flags; a write that fails shows the failure message and
 	// leaves the save dialog open for another try.
 	[Theory]
 	[InlineData(false)]
@@ -155,7 +155,7 @@ public class DialogTests
 		Assert.Equal(failWrite, Dialog.Exists);
 	}
 
-	// Job 11: Title asks first; No stays, Yes closes with Title and fades to the title scene.
+	// Title asks first; No stays, Yes closes with Title and fades to the title scene.
 	[Fact]
 	public void TitleAfterConfirmation()
 	{
@@ -175,7 +175,7 @@ public class DialogTests
 		Assert.Equal("Title", SceneManager.GetActiveScene().name);
 	}
 
-	// Job 12: the slot is shown; Yes fades out, then closes with Yes.
+	// The slot is shown; Yes fades out, then closes with Yes.
 	[Fact]
 	public void LoadDialogYesFadesAndCloses()
 	{
@@ -199,7 +199,7 @@ public class DialogTests
 		Assert.False(Dialog.Exists);
 	}
 
-	// Job 12: an episode not bought shows the notice, whose OK fades and closes with Purchase.
+	// An episode not bought shows the notice, whose OK fades and closes with Purchase.
 	[Fact]
 	public void LoadDialogNotPurchasedClosesWithPurchase()
 	{
@@ -220,7 +220,7 @@ public class DialogTests
 		Assert.False(Dialog.Exists);
 	}
 
-	// Job 12: opened over a faded-out screen the dialog shows through a cleared fade; No (the back
+	// Opened over a faded-out screen the dialog shows through a cleared fade; No (the back
 	// key) puts the black back at once.
 	[Fact]
 	public void LoadDialogNoRestoresFade()
@@ -239,7 +239,7 @@ public class DialogTests
 		Assert.True(StepFade.IsOut);
 	}
 
-	// Job 13: controls write SaveData.System at once, low-spec sets 30 fps, and the close saves the
+	// Controls write SaveData.System at once, low-spec sets 30 fps, and the close saves the
 	// System file; a close without changes saves nothing.
 	[Theory]
 	[InlineData(true)]
@@ -267,7 +267,7 @@ public class DialogTests
 		Assert.Equal(change, File.Exists(SaveFile(SaveData.FileTypes.System)));
 	}
 
-	// Job 13: Default puts the factory values back; the licence window opens above the dialog and
+	// Default puts the factory values back; the licence window opens above the dialog and
 	// the back key closes it before the dialog.
 	[Fact]
 	public void OptionDefaultAndLicenceWindow()
@@ -295,7 +295,7 @@ public class DialogTests
 		Assert.False(Dialog.Exists);
 	}
 
-	// Job 14: Retry and Title close the retry dialog with that button.
+	// Retry and Title close the retry dialog with that button.
 	[Theory]
 	[InlineData("OnTapButtonRetry", Dialog.ButtonTypes.Retry)]
 	[InlineData("OnTapButtonTitle", Dialog.ButtonTypes.Title)]

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-// Jobs 20-23: touch input, the DS 2D screens, the 3D screen and the camera fitting, on objects
+// Touch input, the DS 2D screens, the 3D screen and the camera fitting, on objects
 // wired as the Boot scene holds them.
 public class NitroTests
 {
@@ -345,7 +345,7 @@ public class NitroTests
 		var back = go.GetComponentsInChildren<Camera>().Single(c => c.name == "BGCamera");
 		Assert.True(back.depth == float.MinValue && back.cullingMask == 0 && back.backgroundColor == Color.black);
 		// A copy of the camera already holds its background camera and makes no second one.
-		var copy = (GameObject)UnityEngine.Object.Instantiate(go);
+		var copy = UnityEngine.Object.Instantiate(go);
 		Assert.Single(copy.GetComponentsInChildren<Camera>().Where(c => c.name == "BGCamera"));
 	}
 

@@ -1,4 +1,4 @@
-// Jobs 8 (purchase) and 9 (billing messages): the store dialog opened through PurchaseManager over a
+// Purchases and billing messages: the store dialog opened through PurchaseManager over a
 // booted AppCore, and IABReceiver's messages as the billing stand-in sends them.
 using System;
 using System.Collections.Generic;
@@ -50,7 +50,7 @@ public class PurchaseTests
 
 	static string Receipt() { return AppCore.SharedInstance.OptionalData.GetLocalReceipt(); }
 
-	// Job 8: five panels priced from the catalogue; the stand-in answers unpaid; nothing to restore.
+	// Five panels priced from the catalogue; the stand-in answers unpaid; nothing to restore.
 	[Fact]
 	public void StoreShowsCataloguePrices_UnpaidBuyFails_RestoreFindsNothing()
 	{
@@ -76,7 +76,7 @@ public class PurchaseTests
 		Assert.True(ScreenPurchase.IsOpen);
 	}
 
-	// Job 8, paid: the all-episodes product marked paid by this test.
+	// Paid: the all-episodes product marked paid by this test.
 	[Fact]
 	public void PaidAllEpisodes_FlagReceiptSuccess_EveryEpisodeUnlocked()
 	{
@@ -163,7 +163,7 @@ public class PurchaseTests
 		Assert.DoesNotContain(IAPProduct.IDList[2], Receipt());
 	}
 
-	// Job 9: the stand-in's JSON through IABReceiver to the sku, result, purchase and inventory events.
+	// The stand-in's JSON through IABReceiver to the sku, result, purchase and inventory events.
 	[Fact]
 	public void PluginJson_ReachesSkuResultPurchaseAndInventoryEvents()
 	{

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Job 15: the save files, through SaveData as BootLoad and the dialogs use it.
+// The save files, through SaveData as BootLoad and the dialogs use it.
 public class SaveDataTests
 {
 	static readonly byte[] Marker = { 0xC3, 0x5A, 0x96, 0x0F, 0xE1, 0x7B, 0x2D, 0x88 };

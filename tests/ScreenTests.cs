@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Scene;
 
-// Jobs 5, 6, 7, 28: the logo, title and episode select screens and the screen controllers.
+// The logo, title and episode select screens and the screen controllers.
 public class ScreenTests
 {
 	List<string> loaded = new List<string>();
@@ -103,7 +103,6 @@ public class ScreenTests
 		return screen.transform.Find(path).gameObject.activeSelf;
 	}
 
-	// Job 5
 	[Theory]
 	[InlineData(false, false, "Title")]
 	[InlineData(true, false, "Title")]
@@ -137,7 +136,6 @@ public class ScreenTests
 		if (yes) Assert.Equal(3, SaveData.PlayData.GameFlag.ScenarioNum);
 	}
 
-	// Job 6
 	[Fact]
 	public void Title_TapShowsResumeGroupForSuspendData_ResumeLoadsTheSuspendedScenario()
 	{
@@ -227,7 +225,6 @@ public class ScreenTests
 		}
 	}
 
-	// Job 7
 	[Fact]
 	public void EpisodeSelect_OpenAtTwo_NextToThree_StartGoesToThatScenario()
 	{
@@ -281,7 +278,6 @@ public class ScreenTests
 		for (int i = 0; i < 5; i++) Assert.Equal((mask >> i & 1) != 0, EpisodeSelect.IsSelectableEpisode(i));
 	}
 
-	// Job 28
 	[Fact]
 	public void ScreenControllers_PrefabUnderController_TitleAppendedToScreenView()
 	{

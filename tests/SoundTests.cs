@@ -1,4 +1,4 @@
-// Job 24, the SE half: AppCore.PlaySE and the game's sound object over a booted AppCore.
+// Sound effects: AppCore.PlaySE and the game's sound object over a booted AppCore.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -18,7 +18,7 @@ public class SoundTests
 		return SoundControl.SharedInstance.GetComponents<AudioSource>().Single(s => s.clip != null);
 	}
 
-	// Job 24: the cue's SE file played at the SE volume.
+	// The cue's SE file played at the SE volume.
 	[Fact]
 	public void PlaySE_PlaysTheCuesFileAtSeVolume()
 	{

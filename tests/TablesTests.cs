@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-// Jobs 25 (asset tables), 29 (utilities) and 34 (object work unions).
+// Asset tables, utilities and object work unions.
 public class TablesTests
 {
 	[Fact]
