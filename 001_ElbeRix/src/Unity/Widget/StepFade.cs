@@ -6,7 +6,7 @@ namespace Unity.Widget
 {
 	/// <summary>
 	/// Full-screen colour fade run in steps, one step a frame. Out covers the screen and stays
-	/// covered until In or Clear; In uncovers it. Nothing draws here, so the colour is not kept.
+	/// covered until In or Clear; In uncovers it. It draws nothing, so the colour is not kept.
 	/// </summary>
 	public class StepFade : MonoBehaviour
 	{
